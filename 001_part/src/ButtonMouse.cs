@@ -47,7 +47,7 @@ public class ButtonMouse: MonoBehaviour
 			}
 		}
 	}
-	void Out()
+	public void Out()
 	{
 		if(menuScript.enabled&&hl)
 		{
@@ -59,11 +59,11 @@ public class ButtonMouse: MonoBehaviour
 			hl.gameObject.SetActive(false);
 		}
 	}
-	void Press()
+	public void Press()
 	{
 		Over();
 	}
-	void Pressed()
+	public void Pressed()
 	{
 		if(menuScript.enabled)
 		{

@@ -45,7 +45,7 @@ public class Camera2D : MonoBehaviour
 	{
 		tf.LookAt(rotTarg);
 	}
-	void  ResetCam ()
+	public void  ResetCam ()
 	{
 		tf.position=new Vector3(10,4.759429f,25);
 		tf.eulerAngles=new Vector3(0,202.03f,0);

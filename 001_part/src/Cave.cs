@@ -20,7 +20,7 @@ public class Cave : MonoBehaviour {
 		colliders.localPosition=Vector3.zero;
 	}
 	
-	void ResetCave()
+	public void ResetCave()
 	{
 		gameObject.SetActive(true);
 		// Re-parenting the collider holder first puts colliders detached by MoveColliders back
@@ -31,15 +31,15 @@ public class Cave : MonoBehaviour {
 		transform.localPosition=Vector3.zero;
 		
 	}
-	void PlacePowerUps()
+	public void PlacePowerUps()
 	{
 		for(int i=0;i<pups.Length;i++)pups[i].ResetPowerUp();
 	}
-	void PlaceCoins()
+	public void PlaceCoins()
 	{
 		for(int i=0;i<coinStrings.Length;i++)coinStrings[i].PlaceCoins();
 	}
-	void GetPowerUps()
+	public void GetPowerUps()
 	{
 		Component[] comps=GetComponentsInChildren(typeof(PowerUp));
 		PowerUp pup=null;
@@ -50,7 +50,7 @@ public class Cave : MonoBehaviour {
 			pups[i]=pup;
 		}
 	}
-	void GetCoinStrings()
+	public void GetCoinStrings()
 	{
 		Component[] comps=GetComponentsInChildren(typeof(CoinString));
 		CoinString coins=null;
@@ -61,7 +61,7 @@ public class Cave : MonoBehaviour {
 			coinStrings[i]=coins;
 		}
 	}
-	void SetAllObjects()
+	public void SetAllObjects()
 	{
 		Component[] comps=GetComponentsInChildren(typeof(Obstacle));
 		Obstacle obs=null;
@@ -74,7 +74,7 @@ public class Cave : MonoBehaviour {
 			
 		}	
 	}
-	void MoveColliders()
+	public void MoveColliders()
 	{
 		colliders.position=transform.position;
 		// Detached after being moved to the section's position, so colliders keep their world

@@ -11,7 +11,7 @@ public class CaveIntro : MonoBehaviour {
 		doorScript=(DoorIntro)transform.Find("DoorIntro").GetComponent(typeof(DoorIntro));
 		playerScript=(Player)GameObject.Find("Player").GetComponent(typeof(Player));
 	}
-	void  StartIntro () {
+	public void  StartIntro () {
 		StartCoroutine(Intro());
 	}
 	

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 [System.Serializable]
 public class Menu : MonoBehaviour 
@@ -45,6 +46,26 @@ public class Menu : MonoBehaviour
 	public virtual void ResetMenu()
 	{
 	}
+	
+	// Hooks the menus override; ButtonMouse reaches them by SendMessage.
+	public virtual void Awake() {}
+	public virtual void Start() {}
+	public virtual void Update() {}
+	public virtual void ShowButtons() {}
+	public virtual void HideButtons() {}
+	public virtual void OpenUpgrades() {}
+	public virtual void MenuExtro() {}
+	public virtual void ShowUpgrades() {}
+	public virtual void PauseGame() {}
+	public virtual void QuitGame() {}
+	public virtual void QuitNo() {}
+	public virtual void MuteGame() {}
+	public virtual IEnumerator StartIntro() { yield break; }
+	public virtual IEnumerator Replay() { yield break; }
+	public virtual IEnumerator Back() { yield break; }
+	public virtual IEnumerator MenuIntro() { yield break; }
+	public virtual IEnumerator PlayGame() { yield break; }
+	public virtual IEnumerator QuitYes() { yield break; }
 	
 	
 	public virtual void Disable()

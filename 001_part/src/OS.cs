@@ -8,6 +8,9 @@ public class OS : MonoBehaviour
 	/// </summary>
 	public static uint platform;
 	
+	public static class Platform { public const uint WEBPLAYER = 0; }
+	public static class OSType { public const uint PC = 0; }
+	
 	public static float screenW;
 	public static float screenH;
 	

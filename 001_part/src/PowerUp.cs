@@ -1,9 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// random leaves the Y that was placed in the scene as it is.
-/// </summary>
-public enum pupY {top, center, bottom, random}
 
 
 [System.Serializable]

@@ -21,6 +21,8 @@ public class Weapon : MonoBehaviour
 	public ShootFlash shootFlash;
 	public int shotNum;
 		
+	public virtual void Awake() {}
+	
 	public virtual void Setup()
 	{
 		
