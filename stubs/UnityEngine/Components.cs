@@ -171,7 +171,7 @@ namespace UnityEngine
 		public int value;
 		public static implicit operator int(LayerMask m) { return m.value; }
 		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
-		public static int NameToLayer(string layerName) { return Array.IndexOf(Engine.layers, layerName); }
+		public static int NameToLayer(string layerName) { return string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(Engine.layers, layerName); }
 	}
 
 	// Physics is not simulated: raycasts find nothing, and collisions come from the host (Host.Hit).

@@ -35,13 +35,22 @@ namespace UnityEngine
 			PlayerPrefs.Forget();
 			QuitRequested = false;
 			Errors.Clear();
-			foreach (var type in statics.SelectMany(a => a.GetTypes()).Where(t => !t.IsGenericTypeDefinition))
+			foreach (var a in statics)
 			{
-				foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-					if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-				type.TypeInitializer?.Invoke(null, null);
+				if (!initial.ContainsKey(a)) initial[a] = Statics(a).Select(f => (f, Copy(f.GetValue(null)))).ToList();
+				foreach (var (f, v) in initial[a]) f.SetValue(null, Copy(v));
 			}
 		}
+
+		// Initial values are read before the game first runs; reading a field runs its type's initializer.
+		static readonly Dictionary<Assembly, List<(FieldInfo, object)>> initial = new Dictionary<Assembly, List<(FieldInfo, object)>>();
+		static IEnumerable<FieldInfo> Statics(Assembly a)
+		{
+			return a.GetTypes().Where(t => !t.IsGenericTypeDefinition)
+				.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				.Where(f => !f.IsLiteral && !f.IsInitOnly);
+		}
+		static object Copy(object v) { return v is Array a ? a.Clone() : v; }
 
 		public static void SetLayers(params string[] names) { Array.Clear(Engine.layers); names.CopyTo(Engine.layers, 0); }
 		public static void SetPlatform(RuntimePlatform platform) { Application.platform = platform; }
