@@ -12,14 +12,15 @@ public static class Play
 {
 	public const float Dt = 1 / 60f;
 
-	// Starts the game as a fresh run would: first scene Scene_Preload, which loads Scene_Game.
+	// Starts the game as a fresh run would: first scene Scene_Preload, which loads Scene_Game; on
+	// the touch platform Scene_Disclaimer, which loads it on the first touch.
 	public static void Boot(string prefsPath, bool mobile = false, int seed = 1)
 	{
 		Host.Reset(seed, typeof(Director).Assembly);
 		Host.PrefsPath = prefsPath;
 		Host.SetPlatform(mobile ? RuntimePlatform.Android : RuntimePlatform.LinuxPlayer);
 		Scenes.Register();
-		Host.LoadScene("Scene_Preload");
+		Host.LoadScene(mobile ? "Scene_Disclaimer" : "Scene_Preload");
 	}
 
 	public static void Wait(float seconds)
@@ -35,16 +36,17 @@ public static class Play
 		Host.Frame(Dt);
 	}
 
-	// What Menu.MobilePress does once its raycast hits the button: press, release, leave.
+	// A touch on the button (placed on the screen's upper right, away from the swipe and shoot
+	// areas), and what Menu.MobilePress does once its raycast hits it: press, release, leave.
 	public static void Tap(string path)
 	{
 		var go = GameObject.Find(path);
 		var button = go == null ? null : go.GetComponent<ButtonMouse>();
-		if (button == null) { Host.Log("no button at " + path); return; }
-		button.Press();
-		button.Pressed();
-		button.Out();
+		if (button == null) Host.Log("no button at " + path);
+		else { button.Press(); button.Pressed(); button.Out(); }
+		Host.SetTouches(new Touch { position = new Vector2(Screen.width * 0.75f, Screen.height * 0.75f), phase = TouchPhase.Ended });
 		Host.Frame(Dt);
+		Host.SetTouches();
 	}
 
 	public static void Hit(string path, string other)
