@@ -584,9 +584,9 @@ public class Player : MonoBehaviour
             return;
         // A swipe only moves the lane while dir.x is inside lanes 1..3. This keeps shiftNum within
         // 0..4, so shiftArrayUp is never indexed out of range.
-        if(SwipeControl.swipeDir > 0 && dir.x < shiftArrayUp[3]) // Slight issue with returning to the center
+        if(SwipeControl.swipeDir > 0 && dir.x <= shiftArrayUp[3]) // Slight issue with returning to the center
             shiftNum++;
-        if(SwipeControl.swipeDir < 0 && dir.x > shiftArrayUp[1])
+        if(SwipeControl.swipeDir < 0 && dir.x >= shiftArrayUp[1])
             shiftNum--;
         dir.x = shiftArrayUp[shiftNum];
         SwipeControl.ClearSwipe();
@@ -629,9 +629,9 @@ public class Player : MonoBehaviour
         inputY = Input.GetAxis("Vertical");
         // Same bound as on mobile: a key press can only step the lane from inside 1..3 to at most
         // 0 or 4.
-        if(Input.GetKeyDown(KeyCode.UpArrow) && dir.x < shiftArrayUp[3])
+        if(Input.GetKeyDown(KeyCode.UpArrow) && dir.x <= shiftArrayUp[3])
                 shiftNum++;
-        if(Input.GetKeyDown(KeyCode.DownArrow) && dir.x > shiftArrayUp[1])
+        if(Input.GetKeyDown(KeyCode.DownArrow) && dir.x >= shiftArrayUp[1])
                 shiftNum--;
         dir.x = shiftArrayUp[shiftNum];
     }

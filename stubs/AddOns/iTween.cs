@@ -40,8 +40,10 @@ public class iTween : MonoBehaviour
 
 	static void Launch(GameObject target, Hashtable args, Kind kind)
 	{
-		// A new tween replaces one of the same kind already running on the object.
-		foreach (var old in target.components.OfType<iTween>().Where(t => t.kind == kind).ToList()) old.Kill();
+		// A new tween replaces one of the same kind already running on the object; as in iTween,
+		// value tweens never do, so several can run on one object.
+		if (kind != Kind.Value)
+			foreach (var old in target.components.OfType<iTween>().Where(t => t.kind == kind).ToList()) old.Kill();
 		var tween = (iTween)target.AddComponent(typeof(iTween));
 		tween.Setup(args, kind);
 	}

@@ -1,0 +1,323 @@
+// A run from the title's Play button: flying and steering, the endless cave, cores, worlds, the
+// wormhole, the HUD score and the tutorial's first core.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RunTests : GameTest
+{
+	const string Beams = "CoreCave/Core/CoreBeam/CoreBeam";
+
+	static Player Ship { get { return Director.playerScript; } }
+	static float Z { get { return Player.tf.position.z; } }
+
+	static void WaitUntil(System.Func<bool> done, float maxSeconds = 300)
+	{
+		for (float t = 0; !done(); t += Play.Dt)
+		{
+			Assert.True(t < maxSeconds, "timed out");
+			Play.Wait(Play.Dt);
+		}
+	}
+
+	// Waits for control (the camera starts following once the ship has flown past it).
+	void StartFlying(string saved = "")
+	{
+		StartRun(saved);
+		WaitUntil(() => Player.control);
+	}
+
+	// Flies into the next unbroken core (the ship slows there) and breaks every beam as a player
+	// would: X fires a bullet and the bullet reaches the beam.
+	static void BreakCore()
+	{
+		WaitUntil(() => Player.inCore && Player.coreSpeed < 1);
+		var pool = Get<BulletPool>("PoolBulletSingle");
+		for (int i = 1; i <= 3; i++)
+		{
+			var beam = Go(Beams + i + "/Beam");
+			while (beam != null && beam.layer == LayerMask.NameToLayer("TakeDamage"))
+			{
+				Play.Key(KeyCode.X);
+				Host.Hit(pool.bulletScript.First(b => b.inUse && b.go.layer == LayerMask.NameToLayer("Bullet")).go, beam);
+			}
+		}
+	}
+
+	// Waits for the next HUD tick and checks the score it shows.
+	static void AssertScoreShown()
+	{
+		string before = Text("HUD/StatsBar/TextScore");
+		WaitUntil(() => Text("HUD/StatsBar/TextScore") != before, 1);
+		float score = (HUD.distance + Coins.coins * 10) * PlayerData.multiplier + Director.hudScript.bonusTotal;
+		Assert.Equal(score.ToString(), Text("HUD/StatsBar/TextScore"));
+	}
+
+	static void AssertColor(Color expected, Color actual)
+	{
+		Assert.Equal(expected.r, actual.r, 3);
+		Assert.Equal(expected.g, actual.g, 3);
+		Assert.Equal(expected.b, actual.b, 3);
+	}
+
+	[Fact]
+	public void J2_PlayButtonOpensTheDoorAndStartsTheRun()
+	{
+		Boot("TutPlayed=1");
+		float razorX = Go("Menu_Main/TitleRazor").transform.localPosition.x;
+		float statsX = Go("HUD/StatsBar").transform.localPosition.x;
+		Assert.False(Child("Options/ButPause").activeInHierarchy);
+		Play.Tap("Menu_Main/Buttons/ButPlay");
+		Play.Wait(0.5f);
+		Assert.True(Go("Menu_Main/TitleRazor").transform.localPosition.x < razorX);
+		Assert.False(Ship.enabled);
+		Play.Wait(3);
+		Assert.Null(Go("Menu_Main"));
+		Assert.Equal(3, Go("CoreCave/DoorIntro/Top").transform.localPosition.y, 2);
+		Assert.Equal(-3, Go("CoreCave/DoorIntro/Bottom").transform.localPosition.y, 2);
+		Assert.True(Ship.enabled && Z > -30 && Player.speedX > 30);
+		Assert.True(Director.fireBallScript.tf.position.z > -25);
+		Assert.Equal(statsX + 2, Go("HUD/StatsBar").transform.localPosition.x, 2);
+		Assert.True(Audio.m_game.isPlaying);
+		Assert.True(Child("Options/ButPause").activeInHierarchy && Director.playingGame);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void J3_KeysChangeLaneAndTheCameraFollowsWhileSpeedRises()
+	{
+		StartRun();
+		Assert.InRange(Player.speedX, 30, 35);
+		Assert.Equal(35, Player.defSpeedX);
+		WaitUntil(() => Player.defSpeedX > 35);
+		Play.Wait(2.5f);
+		Assert.Equal(35 + 3 * 0.35f, Player.defSpeedX, 2);
+		WaitUntil(() => Player.control);
+		Assert.Equal(Player.wantedSpeedX, Player.speedX, 0);
+		Play.Key(KeyCode.UpArrow);
+		Play.Wait(0.5f);
+		Assert.Equal(3, Ship.shiftNum);
+		Assert.Equal(6.5f, Player.tf.position.y, 1);
+		Play.Key(KeyCode.DownArrow);
+		Play.Key(KeyCode.DownArrow);
+		Play.Wait(0.5f);
+		Assert.Equal(1, Ship.shiftNum);
+		Assert.Equal(1.5f, Player.tf.position.y, 1);
+		Assert.Equal(Z - 9, Go("CameraPro").transform.position.z, 1);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void J3_SwipesOnTheRightHalfChangeLaneOnMobile()
+	{
+		Boot("TutPlayed=1", mobile: true);
+		Play.Tap("Disclaimer");
+		Play.Wait(3);
+		Play.Tap("Menu_Main/Buttons/ButPlay");
+		WaitUntil(() => Player.control);
+		void Swipe(float x, float dy)
+		{
+			var start = new Vector2(Screen.width * x, Screen.height / 2);
+			Host.SetTouches(new Touch { position = start, phase = TouchPhase.Began });
+			Host.Frame(Play.Dt);
+			Host.SetTouches(new Touch { position = new Vector2(start.x, start.y + dy), phase = TouchPhase.Moved });
+			Host.Frame(Play.Dt);
+			Host.SetTouches();
+			Play.Wait(0.2f);
+		}
+		Swipe(0.75f, 20);
+		Assert.Equal(3, Ship.shiftNum);
+		Swipe(0.25f, -20);
+		Swipe(0.75f, -4);
+		Assert.Equal(3, Ship.shiftNum);
+		Swipe(0.75f, -20);
+		Swipe(0.75f, -20);
+		Play.Wait(0.3f);
+		Assert.Equal(1, Ship.shiftNum);
+		Assert.Equal(1.5f, Player.tf.position.y, 1);
+		Assert.False(Player.scraped);
+		Assert.Empty(Host.Errors);
+	}
+
+	// Steering past the top or bottom lane touches the cave's edge: the ship scrapes, the fireball
+	// catches up and the ship is pushed back into lanes 1..3; a second touch within the 12 s
+	// leeway kills, one after it does not.
+	[Fact]
+	public void ASecondScrapeOnAnEdgeKillsButOneScrapeOrOneAfterTheLeewayDoesNot()
+	{
+		StartFlying();
+		Play.Key(KeyCode.UpArrow);
+		Play.Wait(0.3f);
+		Play.Key(KeyCode.UpArrow);
+		Play.Wait(0.5f);
+		Assert.True(Player.scraped);
+		Assert.False(Player.dead);
+		Assert.Equal(3, Ship.shiftNum);
+		Assert.Equal(6.5f, Player.tf.position.y, 1);
+		Assert.InRange(Z - Director.fireBallScript.tf.position.z, 0, 10);
+		Play.Wait(13);
+		Assert.False(Player.scraped);
+		for (int i = 0; i < 3; i++) { Play.Key(KeyCode.DownArrow); Play.Wait(0.3f); }
+		Assert.True(Player.scraped);
+		Assert.False(Player.dead);
+		Assert.Equal(1, Ship.shiftNum);
+		Assert.Equal(1.5f, Player.tf.position.y, 1);
+		Play.Key(KeyCode.DownArrow);
+		Play.Wait(0.5f);
+		Assert.True(Player.dead);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void SpeedRisesUntilCappedAtTheAccelAmount()
+	{
+		StartRun();
+		Play.Wait(160);
+		float cap = Player.defSpeedX;
+		Assert.InRange(cap, PlayerData.accelAmt, PlayerData.accelAmt + 0.35f);
+		Play.Wait(5);
+		Assert.Equal(cap, Player.defSpeedX);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void J4_SectionsAreBuiltTutorialFirstAndCavesShownAheadAndHiddenBehind()
+	{
+		Boot();
+		var sections = Caves.caveSectionScripts;
+		Assert.Equal(Enumerable.Range(0, 8).Select(i => "Cave" + i), sections[0].caves.Select(c => c.name));
+		Assert.Equal("CaveIntro", sections[1].caves[0].name);
+		for (int s = 1; s < sections.Length; s++)
+		{
+			Assert.Equal((s - 1) * 1860, Caves.caveSections[s].transform.position.z);
+			Assert.All(sections[s].caves.Skip(s == 1 ? 1 : 0), c => Assert.StartsWith("W" + Caves.caveWorld[s] + "_Cave", c.name));
+		}
+		Play.Tap("Menu_Main/Buttons/ButPlay");
+		Play.Wait(20);
+		// Once the ship is 30 units into a cave, the next one is shown and the one behind hidden.
+		WaitUntil(() => (Z + 1860) % 195 > 40);
+		int here = (int)((Z + 1860) / 195);
+		Assert.Equal(new[] { here, here + 1 }, Enumerable.Range(0, 8).Where(i => sections[0].caves[i].activeInHierarchy));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void J4_SectionsLoopBackToTheFirstAfterTheLastCore()
+	{
+		StartRun();
+		for (int core = 1; core < 6; core++) BreakCore();
+		WaitUntil(() => !Player.inCore);
+		Assert.Equal(6, Ship.caveSectNum);
+		BreakCore();
+		Assert.InRange(Z, -300, 0);
+		Assert.Equal(1, Ship.caveSectNum);
+		Assert.False(Director.coreScript.makeLoop);
+		Play.Wait(5);
+		Assert.True(Caves.caveSectionScripts[1].caves[1].activeInHierarchy);
+		Assert.Equal(1, Worlds.curWorld);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void J11_BreakingTheCoreBeamsGivesTheBonusAndSetsUpTheNextCore()
+	{
+		StartRun();
+		WaitUntil(() => Player.inCore);
+		Assert.Equal(1, Director.coreScript.numOfBeams);
+		Assert.False(Child(Beams + "2").activeInHierarchy);
+		Assert.Equal(100, Get<TakeDamage>(Beams + "1/Beam").HP);
+		BreakCore();
+		Assert.False(Child("CoreCave/CoreEnergy").activeInHierarchy);
+		Assert.Equal("+500", Text("MenuOutrun/Bonus/TextOutrun"));
+		Assert.Equal(500, Director.hudScript.bonusTotal);
+		AssertScoreShown();
+		Play.Wait(1);
+		Assert.True(Player.speedX > 40);
+		WaitUntil(() => Worlds.curWorld != 1);
+		Assert.Equal(150, Get<TakeDamage>(Beams + "1/Beam").HP);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void J12_WorldsFadeToTheirColoursWithSirenAndSun()
+	{
+		StartRun();
+		var fog = RenderSettings.fogColor;
+		Play.Wait(0.25f);
+		Assert.NotEqual(fog.r, RenderSettings.fogColor.r);
+		Assert.InRange(RenderSettings.fogColor.r, 0.45f, 0.6f);
+		AssertColor(Worlds.world[1].ambColor, RenderSettings.ambientLight);
+		Assert.True(Go("SirenLight") != null && Go("MainDir") != null);
+		Assert.Null(Go("SunCam"));
+
+		BreakCore();
+		WaitUntil(() => Worlds.curWorld == 3);
+		Play.Wait(0.5f);
+		AssertColor(Worlds.world[3].fogColor, RenderSettings.fogColor);
+		AssertColor(Worlds.world[3].ambColor, RenderSettings.ambientLight);
+		AssertColor(Convert.RGBtoDec(255, 201, 118, 255), EchoLights.mainPointLight.color);
+		Assert.NotNull(Go("SunCam"));
+		Assert.Null(Go("SirenLight"));
+
+		BreakCore();
+		WaitUntil(() => Worlds.curWorld == 2);
+		Play.Wait(0.5f);
+		AssertColor(Worlds.world[2].fogColor, RenderSettings.fogColor);
+		AssertColor(Worlds.world[2].ambColor, RenderSettings.ambientLight);
+		AssertColor(Convert.RGBtoDec(213, 233, 255, 255), EchoLights.mainPointLight.color);
+		Assert.Null(Go("SunCam"));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void J13_VortexRunsTheWormholeAndReturnsBeforeTheCore()
+	{
+		StartRun();
+		WaitUntil(() => Go("Vortex") != null);
+		Play.Hit("Vortex", "Player");
+		var coins = Get<ObjectPool>("PoolCoins").scripts;
+		int Placed(string trail) { return coins.Count(c => c.inUse && c.coinString != null && c.coinString.parent.name == trail); }
+		Assert.True(Player.inWormhole);
+		Assert.Equal(-3000, Player.tf.position.x);
+		Assert.Equal(Player.topSpeed - 15, Player.defSpeedX);
+		Assert.True(Placed("Coins1") > 0);
+		Assert.Equal(0, Placed("Coins2"));
+		WaitUntil(() => Z >= 220, 10);
+		Play.Wait(Play.Dt);
+		Assert.True(Placed("Coins2") > 0);
+		WaitUntil(() => !Player.inWormhole, 10);
+		Assert.Equal(Player.inCoreZ - 10, Z, 0);
+		Assert.True(Player.invinc);
+		Assert.Equal(Player.startSpeed, Player.defSpeedX);
+		WaitUntil(() => Go("Wormhole") == null, 10);
+		Assert.False(Player.invinc);
+		Assert.Equal(Camera2D.defFOV, Cameras.camGame.fieldOfView);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void J18_HudShowsDistanceAndScore()
+	{
+		StartRun();
+		Play.Wait(10);
+		AssertScoreShown();
+		Assert.True(Coins.coins > 0);
+		Assert.Equal(Coins.coins.ToString(), Text("HUD/StatsBar/TextCoins"));
+		Assert.InRange(HUD.distance, Z * 0.8f, Z);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void TutorialPromptsStartHiddenAndTheFirstCoreEndsTheTutorial()
+	{
+		Boot();
+		Assert.True(Go("CameraTutorial") != null && Director.inTut);
+		foreach (Transform prompt in Go("CameraTutorial").transform) Assert.False(prompt.gameObject.activeInHierarchy);
+		Play.Tap("Menu_Main/Buttons/ButPlay");
+		BreakCore();
+		Assert.Equal(1, Saved("TutPlayed"));
+		Assert.True(PlayerData.tutPlayed);
+		Assert.Null(Go("CameraTutorial"));
+		Assert.Empty(Host.Errors);
+	}
+}
