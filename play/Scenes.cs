@@ -97,7 +97,14 @@ public static class Scenes
 
 	static void Game()
 	{
-		// Director first: its Awake sets up what HUD and MenuMain read.
+		// CameraFade before Director: its Start sets the fade colours that Director.Start's
+		// ShowBlack needs to cover the setup.
+		var fade = Go("CameraFade");
+		Add<Camera>(fade);
+		Add<CameraFade>(fade);
+		Add<AniColor>(fade);
+		foreach (var name in new[] { "LoadScreen", "FaderTrans", "FaderAdd", "FaderVin" }) Shown(name, fade);
+		// Director next: its Awake sets up what HUD and MenuMain read.
 		var director = Go("Director");
 		Add<Director>(director);
 		Add<OS>(director);
@@ -141,11 +148,6 @@ public static class Scenes
 		Add<SunCam>(sun);
 		Add<Flicker>(sun);
 		Add<Camera>(Go("MainCamera", pro));
-		var fade = Go("CameraFade");
-		Add<Camera>(fade);
-		Add<CameraFade>(fade);
-		Add<AniColor>(fade);
-		foreach (var name in new[] { "LoadScreen", "FaderTrans", "FaderAdd", "FaderVin" }) Shown(name, fade);
 		var w3 = Go("W3_Camera");
 		Add<Camera>(w3);
 		w3.tag = "W3Cam";

@@ -12,15 +12,10 @@ public class EchoGameObject : MonoBehaviour
 
 	public Vector4 ShaderGet_echoRGBA() { return renderer.material.GetVector("_echoRGBA"); }
 
+	// Runs while the object is active; an animation waits while it is hidden.
 	void Update()
 	{
 		foreach (var e in events.ToArray()) e.Advance(this);
-	}
-
-	// Animations cut short by disabling the object report a forced stop.
-	void OnDisable()
-	{
-		foreach (var e in events.ToArray()) e.Finish(this, true);
 	}
 }
 
@@ -49,12 +44,8 @@ public class EchoFXEvent
 	{
 		elapsed += Time.deltaTime;
 		target.renderer.material.SetVector("_echoRGBA", Vector4.Lerp(from, to, time > 0 ? elapsed / time : 1));
-		if (elapsed >= time) Finish(target, false);
-	}
-
-	internal void Finish(EchoGameObject target, bool forced)
-	{
+		if (elapsed < time) return;
 		target.events.Remove(this);
-		if (done != null) done(forced);
+		if (done != null) done(false);
 	}
 }
