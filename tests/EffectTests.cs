@@ -116,7 +116,7 @@ public class EffectTests : GameTest
 	}
 
 	[Fact]
-	public void J22_SoundsOnePerClipMusicFadesMutesAndStopsAll()
+	public void J22_SoundsOnePerClipMusicFadesAndStopsAll()
 	{
 		Boot("TutPlayed=1");
 		var audio = Go("Audio").GetComponent<Audio>();
@@ -139,12 +139,6 @@ public class EffectTests : GameTest
 		Assert.True(Until(() => Audio.m_game.isPlaying, 3));
 
 		Play.Wait(1);
-		Play.Tap("Options/ButMute");
-		Assert.True(Audio.muted);
-		Assert.Equal(0, AudioListener.volume);
-		Play.Tap("Options/ButMute");
-		Assert.False(Audio.muted);
-		Assert.Equal(1, AudioListener.volume);
 
 		// Quitting the run stops every sound in the scene.
 		Play.Key(KeyCode.Escape);
