@@ -135,11 +135,10 @@ namespace UnityEngine
 	public sealed class ParticleSystem : Component
 	{
 		public bool isPlaying { get; private set; }
-		public int particleCount { get; private set; }
 		public void Play() { Play(true); }
 		public void Play(bool withChildren) { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void Clear() { particleCount = 0; }
+		public void Clear() { }
 	}
 
 	public sealed class TextMesh : Component

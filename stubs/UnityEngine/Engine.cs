@@ -28,16 +28,14 @@ namespace UnityEngine
 		internal static string[] layers = new string[32];
 		internal static bool building;
 		static List<GameObject> built;
-		static int serials;
 		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
 		internal static IEnumerable<GameObject> live() { return objects.Where(g => !g.destroyed); }
 
-		internal static int Register(GameObject go)
+		internal static void Register(GameObject go)
 		{
 			objects.Add(go);
 			if (building) built.Add(go);
-			return serials++;
 		}
 
 		// ---- messages ----
@@ -181,7 +179,7 @@ namespace UnityEngine
 			{
 				if (!invokes.Contains(inv) || Time.time < inv.next) continue;
 				if (inv.owner.destroyed) { invokes.Remove(inv); continue; }
-				if (inv.rate < 0) invokes.Remove(inv); else inv.next += inv.rate;
+				inv.next += inv.rate;
 				Call(inv.owner, inv.method);
 			}
 		}
@@ -200,12 +198,6 @@ namespace UnityEngine
 			coroutines.Add(co);
 			Step(co);
 			return co;
-		}
-
-		internal static void StopCoroutines(MonoBehaviour owner)
-		{
-			foreach (var c in coroutines.Where(c => c.owner == owner)) c.done = true;
-			coroutines.RemoveAll(c => c.owner == owner);
 		}
 
 		static void Step(Coroutine co)

@@ -39,7 +39,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelf = true;
 		internal bool keepOnLoad;
-		internal readonly int serial;
 		public int layer;
 		public string tag = "Untagged";
 
@@ -47,7 +46,7 @@ namespace UnityEngine
 		public GameObject(string name)
 		{
 			this.name = name;
-			serial = Engine.Register(this);
+			Engine.Register(this);
 			AddComponentInternal(typeof(Transform));
 		}
 
@@ -164,9 +163,7 @@ namespace UnityEngine
 		[NonSerialized] internal bool awoken, started;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1); }
 		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
 		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
 		public bool IsInvoking(string methodName) { return Engine.invokes.Any(i => i.owner == this && i.method == methodName); }
@@ -194,7 +191,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Host.Log(message == null ? "Null" : message.ToString()); }
-		public static void LogError(object message) { Host.Error(message == null ? "Null" : message.ToString()); }
 	}
 }
 

@@ -100,7 +100,6 @@ namespace UnityEngine
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { int v; return Data().TryGetValue(key, out v) ? v : defaultValue; }
 		public static void SetInt(string key, int value) { Data()[key] = value; }
-		public static bool HasKey(string key) { return Data().ContainsKey(key); }
 		public static void DeleteAll() { Data().Clear(); }
 		public static void Save()
 		{
