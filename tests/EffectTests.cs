@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -37,7 +36,7 @@ public class EffectTests : GameTest
 	[Fact]
 	public void J21_BootCoversTheSetupInBlackThenFadesInFromBlackAndWhite()
 	{
-		File.WriteAllText(prefs, "");
+		Save("");
 		Play.Boot(prefs);
 		Frame(); // Scene_Preload loads Scene_Game at the end of this frame.
 		Frame();
@@ -152,7 +151,7 @@ public class EffectTests : GameTest
 	[Fact]
 	public void J23_TitleSlidesInPlacesMenusSpinsIconsAndManagersSurviveALoad()
 	{
-		File.WriteAllText(prefs, "HasPup2=1\nCurPup=2");
+		Save("HasPup2=1 CurPup=2");
 		Play.Boot(prefs);
 		Frame();
 		Frame();

@@ -2,6 +2,7 @@
 // with each test's saved prefs in its own file.
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -15,18 +16,23 @@ public abstract class GameTest : IDisposable
 
 	public void Dispose() { File.Delete(prefs); }
 
-	// Boots to the title with these saved prefs ("key=value" lines), waiting for the menu to open.
-	protected void Boot(string saved = "", bool mobile = false)
+	// Writes saved prefs: "key=value" entries separated by spaces; keys may hold spaces ("UP Power=5").
+	protected void Save(string saved) { File.WriteAllText(prefs, Regex.Replace(saved, @"(=\S*)\s+", "$1\n")); }
+
+	// Boots to the title with these saved prefs, waiting for the menu to open; on the touch
+	// platform the first touch passes the disclaimer.
+	protected void Boot(string saved = "", bool mobile = false, int seed = 1)
 	{
-		File.WriteAllText(prefs, saved.Replace(' ', '\n'));
-		Play.Boot(prefs, mobile);
+		Save(saved);
+		Play.Boot(prefs, mobile, seed);
 		Play.Wait(3);
+		if (mobile) { Play.Tap("Disclaimer"); Play.Wait(3); }
 	}
 
 	// Boots with the tutorial played and starts a run from the title's Play button.
-	protected void StartRun(string saved = "")
+	protected void StartRun(string saved = "", bool mobile = false, int seed = 1)
 	{
-		Boot("TutPlayed=1 " + saved);
+		Boot("TutPlayed=1 " + saved, mobile, seed);
 		Play.Tap("Menu_Main/Buttons/ButPlay");
 		Play.Wait(3);
 	}

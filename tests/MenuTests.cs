@@ -1,6 +1,5 @@
 // Death and revive, game over, the upgrade shop, the options in a run, saved progress and the
 // store's purchase handler.
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -25,6 +24,17 @@ public class MenuTests : GameTest
 	}
 
 	static bool IsOpen(Menu menu) { return menu.gameObject.activeInHierarchy && menu.enabled; }
+
+	// From the title's shop button: buys a power-up and a weapon and raises one stat upgrade.
+	static void Shop(int pup, int weapon, int stat)
+	{
+		Play.Tap("Menu_Main/Buttons/ButMenu");
+		Play.Tap(Pages + "Page_PowerUps/Buy" + pup + "/ButBuy");
+		Play.Tap(Side + "ButSide2");
+		Play.Tap(Pages + "Page_Weapons/Buy" + weapon + "/ButBuy");
+		Play.Tap(Side + "ButSide3");
+		Play.Tap(Pages + "Page_Upgrades/Slot" + stat + "/ButPlus");
+	}
 
 	[Fact]
 	public void J14_DeathOffersARegenForGemsElseTheRunEnds()
@@ -208,12 +218,7 @@ public class MenuTests : GameTest
 	public void PurchaseWithTooFewCoinsChangesNothing()
 	{
 		Boot("Coins=200");
-		Play.Tap("Menu_Main/Buttons/ButMenu");
-		Play.Tap(Pages + "Page_PowerUps/Buy2/ButBuy");
-		Play.Tap(Side + "ButSide2");
-		Play.Tap(Pages + "Page_Weapons/Buy2/ButBuy");
-		Play.Tap(Side + "ButSide3");
-		Play.Tap(Pages + "Page_Upgrades/Slot1/ButPlus");
+		Shop(2, 2, 1);
 		Assert.Equal(200, PlayerData.totalCoins);
 		Assert.Equal(200, Saved("Coins"));
 		Assert.Equal(0, Saved("HasPup2") + Saved("HasWeapon2") + Saved("UP Power"));
@@ -292,12 +297,7 @@ public class MenuTests : GameTest
 	public void J19_ProgressSurvivesARestart()
 	{
 		Boot("Coins=5000 Gems=3 TutPlayed=1");
-		Play.Tap("Menu_Main/Buttons/ButMenu");
-		Play.Tap(Pages + "Page_PowerUps/Buy3/ButBuy");
-		Play.Tap(Side + "ButSide2");
-		Play.Tap(Pages + "Page_Weapons/Buy2/ButBuy");
-		Play.Tap(Side + "ButSide3");
-		Play.Tap(Pages + "Page_Upgrades/Slot4/ButPlus");
+		Shop(3, 2, 4);
 
 		Play.Boot(prefs);
 		Play.Wait(3);
@@ -317,10 +317,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void SavedUpgradeLevelsSelectTheirTableRows()
 	{
-		// Written here: Boot's space-separated list cannot hold these keys, which contain spaces.
-		File.WriteAllText(prefs, "UP Accel=2\nUP Power=3\nUP Ammo=1\nUP Burn=5");
-		Play.Boot(prefs);
-		Play.Wait(3);
+		Boot("UP Accel=2 UP Power=3 UP Ammo=1 UP Burn=5");
 		Assert.Equal(76.5f, PlayerData.accelAmt, 3);
 		Assert.Equal(76.5f, Player.topSpeed, 3);
 		Assert.Equal(65f, PlayerData.powerAmt, 3);

@@ -1,6 +1,5 @@
 // Play in a run: coins, gems and pick-ups, the power meter, shooting, damage and hazards.
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -48,23 +47,11 @@ public class PlayTests : GameTest
 		return pup;
 	}
 
-	// Starts a run as StartRun does, with saved prefs one a line: upgrade keys hold spaces
-	// ("PUP Shield=1"), which Boot's space-separated string cannot carry.
-	void StartRunWith(int seed, bool mobile, params string[] saved)
-	{
-		File.WriteAllText(prefs, "TutPlayed=1\n" + string.Join("\n", saved));
-		Play.Boot(prefs, mobile, seed);
-		Play.Wait(3);
-		if (mobile) { Play.Tap("Disclaimer"); Play.Wait(3); }
-		Play.Tap("Menu_Main/Buttons/ButPlay");
-		Play.Wait(3);
-	}
-
 	// Fills the power meter by play: the top power upgrade saved, the coins on the way and
 	// section 1's pick-ups set to fill (see FirstPickUp).
-	void RunToFullMeter(bool mobile, params string[] saved)
+	void RunToFullMeter(bool mobile, string saved)
 	{
-		StartRunWith(1, mobile, saved.Append("UP Power=5").ToArray());
+		StartRun(saved + " UP Power=5", mobile);
 		foreach (var pup in Caves.caveSectionScripts[1].caveScripts.Skip(1).SelectMany(c => c.pups)) pup.type = 0;
 		Assert.True(Until(() => HUD.full));
 	}
@@ -193,7 +180,7 @@ public class PlayTests : GameTest
 	[Fact]
 	public void J7_ZUsesTheFullMeterOnTheSelectedPowerUp()
 	{
-		RunToFullMeter(false, "CurPup=4", "PUP Boost=2");
+		RunToFullMeter(false, "CurPup=4 PUP Boost=2");
 		var cam = Get<Camera>("CameraPro/CameraGame");
 		Assert.False(PowerUps.boostOn);
 		float start = Time.time;
@@ -217,7 +204,7 @@ public class PlayTests : GameTest
 	[Fact]
 	public void ShieldGrowsPulsesAndMakesEdgeScrapesHarmless()
 	{
-		RunToFullMeter(false, "CurPup=3", "PUP Shield=1");
+		RunToFullMeter(false, "CurPup=3 PUP Shield=1");
 		var shield = Child("Player/Ship/PlayerShield").transform;
 		// Up twice: to the top lane, then into the edge: a scrape that arms the next one to kill.
 		Play.Key(KeyCode.UpArrow);
@@ -290,7 +277,7 @@ public class PlayTests : GameTest
 	[Fact]
 	public void MinesTurretsAndCoreBeamsDieTheirOwnWay()
 	{
-		StartRunWith(2, false);
+		StartRun(seed: 2);
 		var pieces = Caves.caveSectionScripts[1].caves;
 		var mine = pieces.Select(c => c.transform.Find("Mine")).First(t => t != null).gameObject;
 		var turret = pieces.Select(c => c.transform.Find("Turret")).First(t => t != null).gameObject;

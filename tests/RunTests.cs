@@ -111,8 +111,6 @@ public class RunTests : GameTest
 	public void J3_SwipesOnTheRightHalfChangeLaneOnMobile()
 	{
 		Boot("TutPlayed=1", mobile: true);
-		Play.Tap("Disclaimer");
-		Play.Wait(3);
 		Play.Tap("Menu_Main/Buttons/ButPlay");
 		WaitUntil(() => Player.control);
 		void Swipe(float x, float dy)
@@ -250,22 +248,18 @@ public class RunTests : GameTest
 		Assert.True(Go("SirenLight") != null && Go("MainDir") != null);
 		Assert.Null(Go("SunCam"));
 
-		BreakCore();
-		WaitUntil(() => Worlds.curWorld == 3);
-		Play.Wait(0.5f);
-		AssertColor(Worlds.world[3].fogColor, RenderSettings.fogColor);
-		AssertColor(Worlds.world[3].ambColor, RenderSettings.ambientLight);
-		AssertColor(Convert.RGBtoDec(255, 201, 118, 255), EchoLights.mainPointLight.color);
-		Assert.NotNull(Go("SunCam"));
-		Assert.Null(Go("SirenLight"));
-
-		BreakCore();
-		WaitUntil(() => Worlds.curWorld == 2);
-		Play.Wait(0.5f);
-		AssertColor(Worlds.world[2].fogColor, RenderSettings.fogColor);
-		AssertColor(Worlds.world[2].ambColor, RenderSettings.ambientLight);
-		AssertColor(Convert.RGBtoDec(213, 233, 255, 255), EchoLights.mainPointLight.color);
-		Assert.Null(Go("SunCam"));
+		// After each core the next world's colours; world 3 has the sun, neither the siren.
+		foreach (var (world, light) in new[] { (3, Convert.RGBtoDec(255, 201, 118, 255)), (2, Convert.RGBtoDec(213, 233, 255, 255)) })
+		{
+			BreakCore();
+			WaitUntil(() => Worlds.curWorld == world);
+			Play.Wait(0.5f);
+			AssertColor(Worlds.world[world].fogColor, RenderSettings.fogColor);
+			AssertColor(Worlds.world[world].ambColor, RenderSettings.ambientLight);
+			AssertColor(light, EchoLights.mainPointLight.color);
+			Assert.Equal(world == 3, Go("SunCam") != null);
+			Assert.Null(Go("SirenLight"));
+		}
 		Assert.Empty(Host.Errors);
 	}
 
