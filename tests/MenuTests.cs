@@ -23,6 +23,13 @@ public class MenuTests : GameTest
 		Assert.Fail("no obstacle in play");
 	}
 
+	// A death, then the 2 s until the regen menu opens.
+	static void CrashToRegen()
+	{
+		Crash();
+		Play.Wait(2.2f);
+	}
+
 	static bool IsOpen(Menu menu) { return menu.gameObject.activeInHierarchy && menu.enabled; }
 
 	// From the title's shop button: buys a power-up and a weapon and raises one stat upgrade.
@@ -56,8 +63,7 @@ public class MenuTests : GameTest
 		Assert.False(Player.dead);
 		Play.Wait(4);
 		Assert.False(Player.invinc);
-		Crash();
-		Play.Wait(2.2f);
+		CrashToRegen();
 		Assert.Equal("x2", Text(Regen + "TextGem"));
 		Play.Wait(5);
 		Assert.True(IsOpen(Menus.gameOver));
@@ -91,8 +97,7 @@ public class MenuTests : GameTest
 		Play.Wait(1);
 		foreach (int price in new[] { 1, 2, 4, 8, 16, 16 })
 		{
-			Crash();
-			Play.Wait(2.2f);
+			CrashToRegen();
 			Assert.Equal("x" + price, Text(Regen + "TextGem"));
 			int gems = PlayerData.totalGems;
 			Play.Tap(Regen + "ButRegen");
@@ -109,8 +114,7 @@ public class MenuTests : GameTest
 	{
 		StartRun("Gems=0");
 		Play.Wait(1);
-		Crash();
-		Play.Wait(2.2f);
+		CrashToRegen();
 		Play.Key(KeyCode.Space);
 		Assert.NotNull(Go(Regen + "NotEnough"));
 		Assert.Null(Go(Regen + "PressSpace"));
@@ -276,8 +280,7 @@ public class MenuTests : GameTest
 	{
 		StartRun("Gems=1");
 		Play.Wait(1);
-		Crash();
-		Play.Wait(2.2f);
+		CrashToRegen();
 		Play.Key(KeyCode.Space);
 		Play.Tap("Options/ButMute");
 		Play.Key(KeyCode.P);
