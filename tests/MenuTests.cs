@@ -332,19 +332,24 @@ public class MenuTests : GameTest
 	[Fact]
 	public void J20_PaidCoinsReachTheLabelsAndTheSavedTotal()
 	{
-		Boot("Coins=300 adsremoved=1");
+		Boot("Coins=3000 adsremoved=1");
 		Play.Tap("Menu_Main/Buttons/ButMenu");
 		Play.Tap(Side + "ButSide4");
 		Play.Wait(0.1f);
 		Assert.Null(Go("storeobject/removeads"));
-		Assert.Equal("300", Text("storeobject/yourcoins"));
+		Assert.Equal("3000", Text("storeobject/yourcoins"));
+		Play.Tap(Side + "ButSide1");
+		Play.Tap(Pages + "Page_PowerUps/Buy2/ButBuy");
+		Play.Tap(Side + "ButSide4");
+		Play.Wait(0.1f);
+		Assert.Equal("1500", Text("storeobject/yourcoins"));
 		// The billing service's callback after a paid purchase (its stand-in never pays).
 		Get<processpayment>("storeobject").addcoins(500);
-		Assert.Equal("800", Text("storeobject/yourcoins"));
-		Assert.Equal("800", Text(Side + "text_coinsug"));
-		Assert.Equal(800, Saved("Coins"));
+		Assert.Equal("2000", Text("storeobject/yourcoins"));
+		Assert.Equal("2000", Text(Side + "text_coinsug"));
+		Assert.Equal(2000, Saved("Coins"));
 		Play.Wait(0.1f);
-		Assert.Equal(800, PlayerData.totalCoins);
+		Assert.Equal(2000, PlayerData.totalCoins);
 		Assert.Empty(Host.Errors);
 	}
 }

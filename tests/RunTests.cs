@@ -144,6 +144,7 @@ public class RunTests : GameTest
 	public void ASecondScrapeOnAnEdgeKillsButOneScrapeOrOneAfterTheLeewayDoesNot()
 	{
 		StartFlying();
+		Play.Wait(5);
 		Play.Key(KeyCode.UpArrow);
 		Play.Wait(0.3f);
 		Play.Key(KeyCode.UpArrow);
@@ -152,8 +153,11 @@ public class RunTests : GameTest
 		Assert.False(Player.dead);
 		Assert.Equal(3, Ship.shiftNum);
 		Assert.Equal(6.5f, Player.tf.position.y, 1);
-		Assert.InRange(Z - Director.fireBallScript.tf.position.z, 0, 10);
-		Play.Wait(13);
+		float gap = Z - Director.fireBallScript.tf.position.z;
+		Assert.InRange(gap, 2, 10);
+		Play.Wait(1);
+		Assert.InRange(Z - Director.fireBallScript.tf.position.z, 2, gap - 1);
+		Play.Wait(12);
 		Assert.False(Player.scraped);
 		for (int i = 0; i < 3; i++) { Play.Key(KeyCode.DownArrow); Play.Wait(0.3f); }
 		Assert.True(Player.scraped);

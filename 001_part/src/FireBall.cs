@@ -18,7 +18,7 @@ public class FireBall : MonoBehaviour {
 		pos.y = 4;
 		tf.position = pos;
 		player = GameObject.Find("Player").transform;
-		// Stays idle until ResetFireBall or StartFireBall enables it.
+		// Stays idle until ResetFireBall, StartFireBall or Scraped enables it.
 		enabled = false;
 	}
 	
@@ -53,6 +53,7 @@ public class FireBall : MonoBehaviour {
 		pos.z = player.position.z - 10;
 		tf.position = pos;
 		gameObject.SetActive(true);
+		enabled = true;
 		speedX = 1f;
 	}
 			
