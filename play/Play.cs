@@ -1,6 +1,6 @@
 // The play program: does the Unity player's part (loads the first scene, runs frames of 1/60 s,
 // feeds input) and reads commands one a line from standard input or a file:
-//   wait S | key K [S] | tap PATH | hit PATH OTHER | show | quit
+//   wait S | key K [S] | tap PATH | touch X Y [S] | swipe up|down | hit PATH OTHER | show | quit
 // Options: --mobile (touch platform), --prefs FILE (saved progress, default play.prefs).
 using System;
 using System.IO;
@@ -49,11 +49,43 @@ public static class Play
 		Host.SetTouches();
 	}
 
+	// A finger held at screen pixel (x, y) for the given seconds: Began, Stationary, Ended on the last frame.
+	public static void Touch(float x, float y, float seconds = Dt)
+	{
+		for (int i = 0, n = Math.Max(1, (int)Math.Round(seconds / Dt)); i < n; i++)
+		{
+			Host.SetTouches(new Touch { position = new Vector2(x, y), phase = i == 0 ? TouchPhase.Began : i == n - 1 ? TouchPhase.Ended : TouchPhase.Stationary });
+			Host.Frame(Dt);
+		}
+		Host.SetTouches();
+	}
+
+	// A touch at screen x, mid height, that moves dy pixels on the next frame and ends.
+	public static void Swipe(float x, float dy)
+	{
+		var to = new Vector2(x, Screen.height / 2 + dy);
+		Host.SetTouches(new Touch { position = new Vector2(x, Screen.height / 2), phase = TouchPhase.Began });
+		Host.Frame(Dt);
+		Host.SetTouches(new Touch { position = to, phase = TouchPhase.Moved });
+		Host.Frame(Dt);
+		Touch(to.x, to.y);
+	}
+
+	// Active objects at a path ("A/B" below any A, "/A" a root only).
+	static GameObject[] All(string path)
+	{
+		string p = path.Trim('/');
+		return UnityEngine.Object.FindObjectsOfType(typeof(GameObject)).Cast<GameObject>()
+			.Where(g => PathOf(g.transform) == p || !path.StartsWith("/") && PathOf(g.transform).EndsWith("/" + p)).ToArray();
+	}
+
+	// Physics reports a contact between the nearest pair of objects at the two paths.
 	public static void Hit(string path, string other)
 	{
-		GameObject a = GameObject.Find(path), b = GameObject.Find(other);
-		if (a == null || b == null) { Host.Log("nothing at " + (a == null ? path : other)); return; }
-		Host.Hit(a, b);
+		var pair = (from a in All(path) from b in All(other) where a != b
+			orderby (a.transform.position - b.transform.position).sqrMagnitude select new[] { a, b }).FirstOrDefault();
+		if (pair == null) { Host.Log("nothing at " + path + " and " + other); return; }
+		Host.Hit(pair[0], pair[1]);
 		Host.Frame(Dt);
 	}
 
@@ -82,10 +114,12 @@ public static class Play
 			case "wait": Wait(float.Parse(w[1])); break;
 			case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true), w.Length > 2 ? float.Parse(w[2]) : Dt); break;
 			case "tap": Tap(w[1]); break;
+			case "touch": Touch(float.Parse(w[1]), float.Parse(w[2]), w.Length > 3 ? float.Parse(w[3]) : Dt); break;
+			case "swipe": Swipe(Screen.width * 0.75f, w[1] == "up" ? 40 : w[1] == "down" ? -40 : throw new FormatException()); break;
 			case "hit": Hit(w[1], w[2]); break;
 			case "show": Console.Write(Show()); break;
 			case "quit": Host.QuitRequested = true; break;
-			default: Console.WriteLine("commands: wait S | key K [S] | tap PATH | hit PATH OTHER | show | quit"); break;
+			default: Console.WriteLine("commands: wait S | key K [S] | tap PATH | touch X Y [S] | swipe up|down | hit PATH OTHER | show | quit"); break;
 		}
 	}
 

@@ -139,7 +139,7 @@ public static class Scenes
 		guiCam.tag = "GUICamera";
 		var pro = cameraPro = Go("CameraPro", null, 10, 4.76f, 25);
 		var game = Go("CameraGame", pro);
-		Add<Camera>(game);
+		Add<Camera>(game).fieldOfView = Camera2D.defFOV;
 		Add<CameraShake>(game);
 		Add<Cameras>(game);
 		Go("CoinTarget", game, 0, 2, 5);

@@ -237,15 +237,12 @@ public class PlayTests : GameTest
 		float fuel = FuelBar.localScale.x;
 		int coins = Coins.coins;
 		// Bottom-left corner: the fuel power-up tops up the fuel at once and empties the meter.
-		Host.SetTouches(new Touch { position = new Vector2(10, 10), phase = TouchPhase.Stationary });
-		Play.Wait(0.1f);
+		Play.Command("touch 10 10 0.1");
 		Assert.Equal(Math.Min(1, fuel + PlayerData.pupTimeArray[0] / 30 + (Coins.coins - coins) * PlayerData.fuelAmt / 10000), FuelBar.localScale.x, 4);
 		Assert.Equal(0, HUD.powerBar.localScale.x);
 		Assert.False(HUD.full || HUD.pupOn);
 		// Left half, above the bottom quarter: shoots.
-		Host.SetTouches(new Touch { position = new Vector2(10, Screen.height / 2), phase = TouchPhase.Stationary });
-		Play.Wait(0.1f);
-		Host.SetTouches();
+		Play.Command("touch 10 " + Screen.height / 2 + " 0.1");
 		Assert.Equal(1, Fired("PoolBulletSingle"));
 		Assert.True(Audio.sgun.isPlaying);
 		Assert.Empty(Host.Errors);
@@ -291,8 +288,8 @@ public class PlayTests : GameTest
 
 		FlyTo(mine.transform.position.z - 20);
 		var mineHp = DamageOf(mine);
-		ShootAt(mineHp.gameObject);
-		ShootAt(mineHp.gameObject);
+		// As played: of the shots and mine colliders about, the nearest pair meets.
+		for (int i = 0; i < 2; i++) { Play.Key(KeyCode.X); Play.Command("hit BulletSingle(Clone) Col_Mine"); }
 		Assert.True(mineHp.isDestroyed && Audio.exp2.isPlaying && mineHp.gameObject.layer == Layer("IgnoreAll"));
 		Assert.Equal(-500, mine.transform.Find("MineModel").localPosition.y);
 		Play.Wait(0.3f);

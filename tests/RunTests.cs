@@ -113,23 +113,16 @@ public class RunTests : GameTest
 		Boot("TutPlayed=1", mobile: true);
 		Play.Tap("Menu_Main/Buttons/ButPlay");
 		WaitUntil(() => Player.control);
-		void Swipe(float x, float dy)
-		{
-			var start = new Vector2(Screen.width * x, Screen.height / 2);
-			Host.SetTouches(new Touch { position = start, phase = TouchPhase.Began });
-			Host.Frame(Play.Dt);
-			Host.SetTouches(new Touch { position = new Vector2(start.x, start.y + dy), phase = TouchPhase.Moved });
-			Host.Frame(Play.Dt);
-			Host.SetTouches();
-			Play.Wait(0.2f);
-		}
-		Swipe(0.75f, 20);
+		void Swipe(string command) { Play.Command(command); Play.Wait(0.2f); }
+		Swipe("swipe up");
 		Assert.Equal(3, Ship.shiftNum);
-		Swipe(0.25f, -20);
-		Swipe(0.75f, -4);
+		// Left half, or under 6 pixels of travel: no lane change.
+		Play.Swipe(Screen.width * 0.25f, -20);
+		Play.Swipe(Screen.width * 0.75f, -4);
+		Play.Wait(0.2f);
 		Assert.Equal(3, Ship.shiftNum);
-		Swipe(0.75f, -20);
-		Swipe(0.75f, -20);
+		Swipe("swipe down");
+		Swipe("swipe down");
 		Play.Wait(0.3f);
 		Assert.Equal(1, Ship.shiftNum);
 		Assert.Equal(1.5f, Player.tf.position.y, 1);
