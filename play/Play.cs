@@ -44,31 +44,33 @@ public static class Play
 		var button = go == null ? null : go.GetComponent<ButtonMouse>();
 		if (button == null) Host.Log("no button at " + path);
 		else { button.Press(); button.Pressed(); button.Out(); }
-		Host.SetTouches(new Touch { position = new Vector2(Screen.width * 0.75f, Screen.height * 0.75f), phase = TouchPhase.Ended });
-		Host.Frame(Dt);
+		TouchFrame(Screen.width * 0.75f, Screen.height * 0.75f, TouchPhase.Ended);
 		Host.SetTouches();
+	}
+
+	// One frame with a finger at screen pixel (x, y) in the given phase.
+	static void TouchFrame(float x, float y, TouchPhase phase)
+	{
+		Host.SetTouches(new Touch { position = new Vector2(x, y), phase = phase });
+		Host.Frame(Dt);
 	}
 
 	// A finger held at screen pixel (x, y) for the given seconds: Began, Stationary, Ended on the last frame.
 	public static void Touch(float x, float y, float seconds = Dt)
 	{
 		for (int i = 0, n = Math.Max(1, (int)Math.Round(seconds / Dt)); i < n; i++)
-		{
-			Host.SetTouches(new Touch { position = new Vector2(x, y), phase = i == 0 ? TouchPhase.Began : i == n - 1 ? TouchPhase.Ended : TouchPhase.Stationary });
-			Host.Frame(Dt);
-		}
+			TouchFrame(x, y, i == 0 ? TouchPhase.Began : i == n - 1 ? TouchPhase.Ended : TouchPhase.Stationary);
 		Host.SetTouches();
 	}
 
 	// A touch at screen x, mid height, that moves dy pixels on the next frame and ends.
 	public static void Swipe(float x, float dy)
 	{
-		var to = new Vector2(x, Screen.height / 2 + dy);
-		Host.SetTouches(new Touch { position = new Vector2(x, Screen.height / 2), phase = TouchPhase.Began });
-		Host.Frame(Dt);
-		Host.SetTouches(new Touch { position = to, phase = TouchPhase.Moved });
-		Host.Frame(Dt);
-		Touch(to.x, to.y);
+		float y = Screen.height / 2;
+		TouchFrame(x, y, TouchPhase.Began);
+		TouchFrame(x, y + dy, TouchPhase.Moved);
+		TouchFrame(x, y + dy, TouchPhase.Ended);
+		Host.SetTouches();
 	}
 
 	// Active objects at a path ("A/B" below any A, "/A" a root only).
