@@ -124,6 +124,20 @@ public class MenuTests : GameTest
 		Assert.Empty(Host.Errors);
 	}
 
+	[Fact]
+	public void SpaceInTheFadeAfterTheCountdownIsTooLateToRevive()
+	{
+		StartRun("Gems=5");
+		Play.Wait(1);
+		CrashToRegen();
+		Play.Wait(3.1f);
+		Play.Key(KeyCode.Space);
+		Play.Wait(2.5f);
+		Assert.True(Player.dead && IsOpen(Menus.gameOver));
+		Assert.Equal(5, Saved("Gems"));
+		Assert.Empty(Host.Errors);
+	}
+
 	// Dies and lets the regen countdown run out: 2 s, the 3 s bar, the fade and the board's intro.
 	static void DieToGameOver()
 	{
@@ -223,6 +237,9 @@ public class MenuTests : GameTest
 	{
 		Boot("Coins=200");
 		Shop(2, 2, 1);
+		// Nor do the keys 8, 9 and 0, which only development builds read.
+		foreach (var key in new[] { KeyCode.Alpha8, KeyCode.Alpha9, KeyCode.Alpha0 }) Play.Key(key);
+		Assert.Equal(0, PlayerData.totalGems);
 		Assert.Equal(200, PlayerData.totalCoins);
 		Assert.Equal(200, Saved("Coins"));
 		Assert.Equal(0, Saved("HasPup2") + Saved("HasWeapon2") + Saved("UP Power"));

@@ -152,6 +152,8 @@ public class PlayTests : GameTest
 			Assert.True(((AudioSource)typeof(Audio).GetField(sound).GetValue(null)).isPlaying, sound);
 			Assert.Equal(weapon == 4, Go("BulletLaser") != null);
 			Assert.True(FuelBar.localScale.x < fuel);
+			// The laser burns a frame's fuel once per 0.04 s: in 9 frames on frames 1, 4 and 7.
+			if (weapon == 4) Assert.Equal(fuel - 3 * PlayerData.burnAmt * Play.Dt, FuelBar.localScale.x, 4);
 			Assert.Empty(Host.Errors);
 		}
 	}

@@ -214,6 +214,62 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
+	public void TheCoreEnergyKillsEvenBeforeTheShipIsInTheCore()
+	{
+		StartRun();
+		Host.Hit(Player.player, Go("CoreCave/CoreEnergyCol"));
+		Play.Wait(Play.Dt);
+		Assert.True(Player.dead);
+		Assert.False(Player.absoluteDeath);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void CaveHeightsJoinUpInEveryLayout()
+	{
+		StartRun();
+		// Caves that each end one unit higher, and a section set 10 units up.
+		foreach (var cave in Caves.allCaves) cave.lastY = 1;
+		Caves.caveSections[2].transform.position += Vector3.up * 10;
+		Play.Key(KeyCode.Escape);
+		Play.Tap("Options/QuitScreen/ButYes");
+		Play.Wait(3);
+		Assert.True(Director.notFirstLoad);
+		foreach (var section in Caves.caveSectionScripts)
+			Assert.Equal(Enumerable.Range(0, 8).Select(i => (float)i), section.caves.Select(c => c.transform.localPosition.y));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void ShufflesAndRandomObstaclesCanLandAnyWay()
+	{
+		StartRun();
+		int stayed = 0;
+		for (int i = 0; i < 50; i++)
+		{
+			var pair = new object[] { 1, 2 };
+			Randomizer.RandomizeBuiltinArray(pair);
+			if ((int)pair[0] == 1) stayed++;
+		}
+		Assert.InRange(stayed, 1, 49);
+
+		// A mine in view made random is laid out again and again, as on each reuse.
+		WaitUntil(() => Mines.mineArray.Any(m => m.gameObject.activeInHierarchy));
+		var mine = Mines.mineArray.First(m => m.gameObject.activeInHierarchy).GetComponent<Obstacle>();
+		mine.mid = false;
+		mine.random = true;
+		var heights = new System.Collections.Generic.HashSet<float>();
+		for (int i = 0; i < 30; i++)
+		{
+			mine.SetPos();
+			Assert.Single(new[] { mine.top, mine.mid, mine.bot }.Where(flag => flag));
+			heights.Add(mine.transform.position.y);
+		}
+		Assert.Equal(3, heights.Count);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void J11_BreakingTheCoreBeamsGivesTheBonusAndSetsUpTheNextCore()
 	{
 		StartRun();
@@ -294,7 +350,8 @@ public class RunTests : GameTest
 		AssertScoreShown();
 		Assert.True(Coins.coins > 0);
 		Assert.Equal(Coins.coins.ToString(), Text("HUD/StatsBar/TextCoins"));
-		Assert.InRange(HUD.distance, Z * 0.8f, Z);
+		// Counted at the last 0.1 s tick, fractions carried: within one tick's flight of the ship.
+		Assert.InRange(HUD.distance, Z - 0.1f * Player.speedX - 1, Z);
 		Assert.Empty(Host.Errors);
 	}
 

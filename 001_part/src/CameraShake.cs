@@ -38,6 +38,8 @@ public class CameraShake : MonoBehaviour {
 	}
 	static public void KillShake()
 	{
+		tf.localPosition = originPosition;
+		tf.localRotation = originRotation;
 		script.enabled=false;
 	}
 	static public void Shake(float _decay,float _intensity)

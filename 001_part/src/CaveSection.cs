@@ -55,11 +55,11 @@ public class CaveSection : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Resets shiftZ and nextCaveNum before laying out, so calling this again re-stacks the caves
-    /// from Z 0 rather than continuing past the last run.
+    /// Resets shiftZ, nextCaveNum and lastCave before laying out, so calling this again re-stacks
+    /// the caves from Z 0 and Y 0 rather than continuing past the last run.
     /// </summary>
     public virtual void PlaceCaves () {
-		shiftZ = 0;nextCaveNum = 0;
+		shiftZ = 0;nextCaveNum = 0;lastCave = null;
 		for (int _i = 0; _i < caves.Length; _i++) {
 			_tmpCaves.Add(caves[_i]);
 		}
@@ -108,11 +108,11 @@ public class CaveSection : MonoBehaviour {
 		var _tmp7 = nextCave.localPosition;
 		_tmp7.z = shiftZ;
 		nextCave.localPosition = _tmp7;
-		// Each cave after the first starts at the world Y of the previous cave plus its lastY, so
+		// Each cave after the first starts at the local Y of the previous cave plus its lastY, so
 		// the floor heights join up; the first cave is pinned to Y 0.
 		if (lastCave != null) {
 			var _tmp8 = nextCave.localPosition;
-			_tmp8.y = (lastCave.position.y + ((Cave) lastCave.GetComponent(typeof(Cave))).lastY);
+			_tmp8.y = (lastCave.localPosition.y + ((Cave) lastCave.GetComponent(typeof(Cave))).lastY);
 			nextCave.localPosition = _tmp8;
 		}
 		else {

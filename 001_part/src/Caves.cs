@@ -200,7 +200,7 @@ public class Caves : MonoBehaviour {
 	
 	public static void HideCaveModels() {
 		caveEnv1[0].SetActive(false);
-		caveEnv2[1].SetActive(false);
+		caveEnv1[1].SetActive(false);
 		caveEnv2[0].SetActive(false);
 		caveEnv2[1].SetActive(false);
 		caveEnv3[0].SetActive(false);

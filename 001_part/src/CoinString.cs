@@ -63,7 +63,7 @@ public class CoinString : MonoBehaviour {
 			gameObject.SetActive(true);
 		}
 		else {
-			gameObject.SetActive(true);
+			gameObject.SetActive(false);
 		}
 	}
 

@@ -244,8 +244,9 @@ public class HUD : MonoBehaviour
 		
 		newDist = Player.playerTrans.position.z;
 		theDist = newDist - lastDist;
-		// The cast drops the fraction every tick while lastDist still advances. For example, 10 +
-		// 0.9 stays 10.
+		// The cast counts whole units only; lastDist advances by the same whole units, so the
+		// fraction is kept for the next tick. For example, 10 + 0.9 stays 10 and the 0.9 carries.
+		lastDist += (int)(distance + theDist) - distance;
 		distance = (int)(distance + theDist);
 		// Converts to display units. For example, distance 254 gives 100.
 		distTotal = (int)Mathf.Round(distance/2.535f);
@@ -253,7 +254,6 @@ public class HUD : MonoBehaviour
         // * 2 + 50 = 350.
         score = (Mathf.Round(distance + (Coins.coins * 10) + (mines * 30)) * PlayerData.multiplier) + bonusTotal;
 		t_score.text = score + "";
-		lastDist = newDist;
 	}
 	
 	public virtual void AddBonus(int _num)

@@ -152,6 +152,8 @@ public class MenuRegen : Menu
 		PlayerData.SetCoins();
 		PlayerData.SetGems();
 		CancelInvoke();
+		// Disabled for the fade, so neither Space nor a button can revive once the run has ended.
+		enabled = false;
 		menuCamera.enabled = false;
 		StartCoroutine(CameraFade.FadeToBlack());
 		// Waits until the screen is fully black before swapping to game over.

@@ -78,6 +78,7 @@ public class MenuUpgrades : Menu
 	{
 		MobilePress();
 		
+#if UNITY_EDITOR || DEVELOPMENT_BUILD
 		if(Input.GetKeyDown(KeyCode.Alpha8))
 		{
 			PlayerData.totalCoins += 10000;
@@ -99,6 +100,7 @@ public class MenuUpgrades : Menu
 		{
 			PlayerPrefs.DeleteAll();
 		}
+#endif
 	}
 	public void SwitchMenu (int _num)
 	{

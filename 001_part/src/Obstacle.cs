@@ -41,14 +41,15 @@ public class Obstacle : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Random mode sets one of top, mid or bot true and never clears the others, so repeated calls
-	/// can leave several flags set; the last height applied wins (bot over mid over top).
+	/// Random mode clears top, mid and bot and sets one of them, so each call, on reuse too, picks
+	/// its height afresh.
 	/// </summary>
 	public virtual void SetPos ()
 	{
 		if(random)
 		{
 			rand = Random.Range(0, 3);
+			top = mid = bot = false;
 			
 			if(randArray[rand] == "top")
 				top = true;

@@ -828,9 +828,9 @@ public class Player : MonoBehaviour
 
     public void Die()
     {
-        // The ship dies only once. Invincibility or absoluteDeath block death outside a core, but
-        // inside a core any hit that is not already fatal kills.
-        if((!dead && !invinc && !absoluteDeath) || (!dead && inCore))
+        // The ship dies only once. Invincibility blocks death outside a core unless absoluteDeath
+        // (the core energy) is set; inside a core any hit that is not already fatal kills.
+        if((!dead && (!invinc || absoluteDeath)) || (!dead && inCore))
         {
             Director.playingGame = false;
             Menus.optionsMenu.Hide();

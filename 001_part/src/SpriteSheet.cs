@@ -52,7 +52,7 @@ public class SpriteSheet : MonoBehaviour {
 	
 	public virtual void NextFrame ()  {
 		offset.x += cellW;
-		if(offset.x == 1) {
+		if(offset.x >= 1 - cellW / 2) {
 			offset.x = 0;
 			offset.y -= cellH;
 		}

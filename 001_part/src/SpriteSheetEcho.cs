@@ -38,9 +38,10 @@ public class SpriteSheetEcho : MonoBehaviour
         // Cells per row, e.g. 512 / 64 = 8; the sheet is treated as square, so this also counts
         // rows.
         this.cellsX = this.res / this.cellWidth;
-        // X starts past the last column so the first NextFrame wraps to column 0 on the top row.
+        // X starts past the last column and Y one row above the top, so the first NextFrame wraps
+        // to column 0 on the top row.
         this.offset.x = this.cellsX;
-        this.offset.y = this.cellsX - 1;
+        this.offset.y = this.cellsX;
         this.mat.SetVector("_echoUV", new Vector4(this.offset.x, this.offset.y, 0, 0));
         if (this.playRightAway)
         {

@@ -70,6 +70,7 @@ public class Stump_W2 : MonoBehaviour
 		yield return new WaitForSeconds (10);
 		// Snaps back at once rather than easing.
 		stump.position = origPos;
+		((Strobe)warning.GetComponent (typeof(Strobe))).enabled = false;
 		opened = false;
 		enabled = false;
 	}

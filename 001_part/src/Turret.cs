@@ -112,6 +112,7 @@ public class Turret : MonoBehaviour
 		Audio.turret2.Play ();
 		// The sound leads the shot by 0.35 s.
 		yield return new WaitForSeconds (0.35f);
+		if (!enabled) yield break;
 		StartCoroutine (shootLight.Shoot ());
 		bullet = pool.GetFromPool ();
 		bullet.tf.position = tf.position;

@@ -45,9 +45,9 @@ public class WeaponLaser : Weapon{
 		}
 		nextFire += Time.deltaTime;
 		
-		// nextFire is never reset here, so once it passes fireRate every later call burns fuel and
-		// pulses the light.
+		// Fuel and the light pulse come once per fireRate; nextFire restarts from 0 after each.
 		if(nextFire >= fireRate){
+			nextFire = 0;
 			HUD.BurnFuel(1);
 			StartCoroutine(shootLight.Shoot());
 		}
