@@ -262,7 +262,7 @@ public class RunTests : GameTest
 		for (int i = 0; i < 30; i++)
 		{
 			mine.SetPos();
-			Assert.Single(new[] { mine.top, mine.mid, mine.bot }.Where(flag => flag));
+			Assert.Single(new[] { mine.top, mine.mid, mine.bot }, flag => flag);
 			heights.Add(mine.transform.position.y);
 		}
 		Assert.Equal(3, heights.Count);
