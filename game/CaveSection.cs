@@ -140,7 +140,7 @@ public class CaveSection : MonoBehaviour {
 		else {
 			// The int overload of Random.Range excludes the upper bound, so the index stays below
 			// Count; the picked cave is removed so it is not picked twice.
-			randNum = (int) Mathf.Round(Random.Range(0, _tmpCaves.Count));
+			randNum = Random.Range(0, _tmpCaves.Count);
 		}
 		randCave = (_tmpCaves[randNum] as GameObject);
 		if (nextCave != null) {

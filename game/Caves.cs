@@ -118,7 +118,7 @@ public class Caves : MonoBehaviour {
 		sectTotal = 7;
     	// With caveLength 195 and 8 caves a section is 1560 long.
     	sectLength = caveLength * cavesPerSect;
-   		allCaves = (Cave[]) FindObjectsOfType(typeof(Cave)) as Cave[];
+   		allCaves = (Cave[]) FindObjectsOfType(typeof(Cave));
    		caveWorld = new int[sectTotal];
    		
     	PlaceCaves();
@@ -215,9 +215,9 @@ public class Caves : MonoBehaviour {
 		}
 		// The object lists are rebuilt here because CreateCaves changed which cave pieces are in
 		// the scene.
-		CoinStrings.coinStringArray = (CoinString[]) FindObjectsOfType(typeof(CoinString)) as CoinString[];
-		Mines.mineArray = (Mine[]) FindObjectsOfType(typeof(Mine)) as Mine[];
-		PowerUps.powerUps = (PowerUp[]) FindObjectsOfType(typeof(PowerUp)) as PowerUp[];
+		CoinStrings.coinStringArray = (CoinString[]) FindObjectsOfType(typeof(CoinString));
+		Mines.mineArray = (Mine[]) FindObjectsOfType(typeof(Mine));
+		PowerUps.powerUps = (PowerUp[]) FindObjectsOfType(typeof(PowerUp));
 
 		PlaceSections();
 		SetAllObs();
@@ -339,7 +339,7 @@ public class Caves : MonoBehaviour {
 				_sect = sections.transform.Find("World" + _world).Find("Cave" + i);
 			}
 			else {
-				_randomCave = (int) Mathf.Round(UnityEngine.Random.Range(0, _sectArray.Length));
+				_randomCave = UnityEngine.Random.Range(0, _sectArray.Length);
 				_sect = _sectArray[_randomCave];
 			}
 			// Each chosen piece is unparented from its world group so it is not chosen again by

@@ -73,7 +73,7 @@ public class CoinString : MonoBehaviour {
     public virtual void SetCoinPos () {
 		// The int overload of Random.Range excludes 3, so the index is 0 to 2: bottom, middle or
 		// top.
-		randDist = randDists[(int) Mathf.Round(Random.Range(0, 3))];
+		randDist = randDists[Random.Range(0, 3)];
 		shiftY = 0;
 		shiftZ = 0;
 		coinArray = new Coin[(int) coinTotal];

@@ -59,8 +59,8 @@ public class MenuOutrun : MonoBehaviour
 		
 		// The label and the HUD receive the same rounded bonus, so what is shown always matches
 		// what is added.
-		txt_bonus.text = "+" + Mathf.Round((float)Director.coreScript.bonus);
-		Director.hudScript.AddBonus((int)Mathf.Round((float)Director.coreScript.bonus));
+		txt_bonus.text = "+" + Mathf.Round(Director.coreScript.bonus);
+		Director.hudScript.AddBonus((int)Mathf.Round(Director.coreScript.bonus));
 		
 
 		

@@ -146,7 +146,7 @@ public class Player : MonoBehaviour
         invincMat = invincGO.renderer.material;
         invincGO.SetActive(false);
         coreBufferZ = 60;
-        siren = (GameObject) GameObject.Find("SirenLight");
+        siren = GameObject.Find("SirenLight");
         siren.transform.parent = null;
         coreCave = GameObject.Find("CoreCave").transform;
         fireBall = GameObject.Find("FireBall").transform;

@@ -296,10 +296,10 @@ public class PlayerData : MonoBehaviour {
 	
 	public static void GetHasPup(){
 		// Pickup 1 counts as owned by default; the others start locked.
-		hasPup[1] = (int)PlayerPrefs.GetInt("HasPup1", 1);
-		hasPup[2] = (int)PlayerPrefs.GetInt("HasPup2", 0);
-		hasPup[3] = (int)PlayerPrefs.GetInt("HasPup3", 0);
-		hasPup[4] = (int)PlayerPrefs.GetInt("HasPup4", 0);
+		hasPup[1] = PlayerPrefs.GetInt("HasPup1", 1);
+		hasPup[2] = PlayerPrefs.GetInt("HasPup2", 0);
+		hasPup[3] = PlayerPrefs.GetInt("HasPup3", 0);
+		hasPup[4] = PlayerPrefs.GetInt("HasPup4", 0);
 	}
 	
 	
@@ -312,10 +312,10 @@ public class PlayerData : MonoBehaviour {
 	}
 	
 	public static void GetHasWeapon(){
-		hasWeapon[1] = (int)PlayerPrefs.GetInt("HasWeapon1", 1);
-		hasWeapon[2] = (int)PlayerPrefs.GetInt("HasWeapon2", 0);
-		hasWeapon[3] = (int)PlayerPrefs.GetInt("HasWeapon3", 0);
-		hasWeapon[4] = (int)PlayerPrefs.GetInt("HasWeapon4", 0);
+		hasWeapon[1] = PlayerPrefs.GetInt("HasWeapon1", 1);
+		hasWeapon[2] = PlayerPrefs.GetInt("HasWeapon2", 0);
+		hasWeapon[3] = PlayerPrefs.GetInt("HasWeapon3", 0);
+		hasWeapon[4] = PlayerPrefs.GetInt("HasWeapon4", 0);
 	}
 	
 	
@@ -327,21 +327,21 @@ public class PlayerData : MonoBehaviour {
 	
 	public static void GetPup(){
 		// With no saved value the first pickup and weapon are selected.
-		curPup =  (int)PlayerPrefs.GetInt("CurPup", (int)1);
+		curPup =  PlayerPrefs.GetInt("CurPup", 1);
 	}
 	
 	public static void GetWeapon(){
-		curWeapon =  (int)PlayerPrefs.GetInt("CurWeapon", (int)1);
+		curWeapon =  PlayerPrefs.GetInt("CurWeapon", 1);
 	}
 	
 	public static void SetPup(){
-		PlayerPrefs.SetInt("CurPup", ((int)curPup));
+		PlayerPrefs.SetInt("CurPup", curPup);
 		PlayerPrefs.Save();
 	}
 	
 	
 	public static void SetWeapon(){
-		PlayerPrefs.SetInt("CurWeapon", ((int)curWeapon));
+		PlayerPrefs.SetInt("CurWeapon", curWeapon);
 		PlayerPrefs.Save();
 	}
 
@@ -349,37 +349,37 @@ public class PlayerData : MonoBehaviour {
 
 
 	public static void GetWeapons(){
-		weaponSingle = (int)PlayerPrefs.GetInt("Weapon Single", (int)0);
+		weaponSingle = PlayerPrefs.GetInt("Weapon Single", 0);
 		
-		weaponBurst = (int)PlayerPrefs.GetInt("Weapon Burst", (int)0);
+		weaponBurst = PlayerPrefs.GetInt("Weapon Burst", 0);
 		
-		weaponFull = (int)PlayerPrefs.GetInt("Weapon Full", (int)0);
+		weaponFull = PlayerPrefs.GetInt("Weapon Full", 0);
 		
-		weaponLaser = (int)PlayerPrefs.GetInt("Weapon Laser", (int)0);
+		weaponLaser = PlayerPrefs.GetInt("Weapon Laser", 0);
 	}
 	
 	
 	
 	
 	public static void GetPowerUps(){
-		pupFuel = (int)PlayerPrefs.GetInt("PUP Fuel", (int)0);
+		pupFuel = PlayerPrefs.GetInt("PUP Fuel", 0);
 		
-		pupMagnet = (int)PlayerPrefs.GetInt("PUP Magnet", (int)0);
+		pupMagnet = PlayerPrefs.GetInt("PUP Magnet", 0);
 		
-		pupShield = (int)PlayerPrefs.GetInt("PUP Shield", (int)0);
+		pupShield = PlayerPrefs.GetInt("PUP Shield", 0);
 		
-		pupBoost = (int)PlayerPrefs.GetInt("PUP Boost", (int)0);
+		pupBoost = PlayerPrefs.GetInt("PUP Boost", 0);
 	}
 	
 	
 	public static void GetUpgrades(){
-		upPower = (int)PlayerPrefs.GetInt("UP Power", (int)0);
+		upPower = PlayerPrefs.GetInt("UP Power", 0);
 		
-		upAmmo = (int)PlayerPrefs.GetInt("UP Ammo", (int)0);
+		upAmmo = PlayerPrefs.GetInt("UP Ammo", 0);
 		
-		upBurn = (int)PlayerPrefs.GetInt("UP Burn", (int)0);
+		upBurn = PlayerPrefs.GetInt("UP Burn", 0);
 		
-		upAccel = (int)PlayerPrefs.GetInt("UP Accel", (int)0);
+		upAccel = PlayerPrefs.GetInt("UP Accel", 0);
 
 
 		// set values ---
@@ -401,7 +401,7 @@ public class PlayerData : MonoBehaviour {
 	public static void SetCoins(){
 		// Adds the coins from this run to the total; calling it twice for one run adds them twice.
 		totalCoins = totalCoins + Coins.coins;
-		PlayerPrefs.SetInt("Coins", ((int)totalCoins));
+		PlayerPrefs.SetInt("Coins", totalCoins);
 		PlayerPrefs.Save();
 	}
 	
@@ -410,7 +410,7 @@ public class PlayerData : MonoBehaviour {
 	/// Saves totalGems as they are, then clears the run count in Coins.gems.
 	/// </summary>
 	public static void SetGems(){
-		PlayerPrefs.SetInt("Gems", ((int)totalGems));
+		PlayerPrefs.SetInt("Gems", totalGems);
 		PlayerPrefs.Save();
 		Coins.gems = 0;
 	}
@@ -425,12 +425,12 @@ public class PlayerData : MonoBehaviour {
 	//------------------------------------------------------------
 	// GET	USER STATS V---
 	public static void GetGems(){
-		totalGems = (int)PlayerPrefs.GetInt("Gems", (int)0);
+		totalGems = PlayerPrefs.GetInt("Gems", 0);
 	}
 
 	
 	public static void GetCoins(){
-		totalCoins = (int)PlayerPrefs.GetInt("Coins", (int)0);
+		totalCoins = PlayerPrefs.GetInt("Coins", 0);
 	}
 
 
@@ -448,7 +448,7 @@ public class PlayerData : MonoBehaviour {
 	
 	public static void GetTutPlayed(){
 		// Any nonzero saved value counts as played.
-		if((int)PlayerPrefs.GetInt("TutPlayed", (int)0) == 0)
+		if(PlayerPrefs.GetInt("TutPlayed", 0) == 0)
 			tutPlayed = false;
 		else
 			tutPlayed = true;

@@ -59,7 +59,7 @@ public class PowerUp : MonoBehaviour {
 		
 		// randon power up spawn
 		if(type == -1)
-			pupNum = (int)Mathf.Round(Random.Range(0, powerUps.Length));
+			pupNum = Random.Range(0, powerUps.Length);
 		else
 			pupNum = type;
 		
@@ -132,7 +132,7 @@ public class PowerUp : MonoBehaviour {
 		
 		// randon power up spawn
 		if(type == -1)
-			pupNum = (int)Mathf.Round(Random.Range(0, powerUps.Length));
+			pupNum = Random.Range(0, powerUps.Length);
 		else
 			pupNum = type;
 		

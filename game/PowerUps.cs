@@ -33,11 +33,11 @@ public class PowerUps : MonoBehaviour {
 		
 		// Order must match the powerUps child order in PowerUp, since both use pupNum.
 		pupScript = new PUP[5];
-		pupScript[0] = (GetComponent<PowerFill>()) as PUP;
-		pupScript[1] = (GetComponent<PowerFuel>()) as PUP;
-		pupScript[2] = (GetComponent<PowerMagnet>()) as PUP;
-		pupScript[3] = (GetComponent<PowerShield>()) as PUP;
-		pupScript[4] = (GetComponent<PowerBoost>()) as PUP;
+		pupScript[0] = GetComponent<PowerFill>();
+		pupScript[1] = GetComponent<PowerFuel>();
+		pupScript[2] = GetComponent<PowerMagnet>();
+		pupScript[3] = GetComponent<PowerShield>();
+		pupScript[4] = GetComponent<PowerBoost>();
 		
 		
 		

@@ -17,7 +17,7 @@ public class SmoothLookAt : MonoBehaviour
     public void LateUpdate()
     {
         // Without a target the camera keeps its current rotation.
-        if ((bool)this.target)
+        if (this.target)
         {
             if (this.smooth)
             {
@@ -36,7 +36,7 @@ public class SmoothLookAt : MonoBehaviour
     {
         // Frozen rotation keeps physics from turning the body against this script's own rotation
         // each frame.
-        if ((bool)this.rigidbody)
+        if (this.rigidbody)
         {
             this.rigidbody.freezeRotation = true;
         }

@@ -89,8 +89,8 @@ public class Turret : MonoBehaviour
 		exp.Play ();
 		// Two random blast centres, within 10 and 20 units, both below the turret since the y
 		// range stops short of 0.
-		blastArea1 = new Vector3 ((float)Random.Range (-10, 10), (float)Random.Range (-10, 0), (float)Random.Range (-10, 10));
-		blastArea2 = new Vector3 ((float)Random.Range (-20, 20), (float)Random.Range (-20, 0), (float)Random.Range (-20, 20));
+		blastArea1 = new Vector3 (Random.Range (-10, 10), Random.Range (-10, 0), Random.Range (-10, 10));
+		blastArea2 = new Vector3 (Random.Range (-20, 20), Random.Range (-20, 0), Random.Range (-20, 20));
 		// Pieces must stop being kinematic before explosion force can move them.
 		turTopRB.isKinematic = false;
 		turLeftRB.isKinematic = false;
