@@ -24,9 +24,8 @@ public class Beam_W4 : MonoBehaviour
         if (tf.localPosition.y == 8)
         {
             // The top row drops to 7 and the bottom row rises to 1.5.
-            float a = 7;
             Vector3 tempPos = tf.localPosition;
-            tempPos.y = a;
+            tempPos.y = 7;
             tf.localPosition = tempPos;
         }
         else
@@ -37,9 +36,8 @@ public class Beam_W4 : MonoBehaviour
         else
         if (tf.localPosition.y == 0)
         {
-            float a = 1.5f;
             Vector3 tempPos = tf.localPosition;
-            tempPos.y = a;
+            tempPos.y = 1.5f;
             tf.localPosition = tempPos;
         }
     }

@@ -42,23 +42,19 @@ public class Cave : MonoBehaviour {
 	public void GetPowerUps()
 	{
 		Component[] comps=GetComponentsInChildren(typeof(PowerUp));
-		PowerUp pup=null;
 		pups=new PowerUp[comps.Length];
 		for(int i=0;i<comps.Length;i++)
 		{
-			pup=comps[i] as PowerUp;
-			pups[i]=pup;
+			pups[i]=comps[i] as PowerUp;
 		}
 	}
 	public void GetCoinStrings()
 	{
 		Component[] comps=GetComponentsInChildren(typeof(CoinString));
-		CoinString coins=null;
 		coinStrings=new CoinString[comps.Length];
 		for(int i=0;i<comps.Length;i++)
 		{
-			coins=comps[i] as CoinString;
-			coinStrings[i]=coins;
+			coinStrings[i]=comps[i] as CoinString;
 		}
 	}
 	public void SetAllObjects()

@@ -105,20 +105,20 @@ public class CaveSection : MonoBehaviour {
     /// </summary>
     public virtual void SetNextCave () {
 		nextCave = caves[nextCaveNum].transform;
-		var _tmp7 = nextCave.localPosition;
-		_tmp7.z = shiftZ;
-		nextCave.localPosition = _tmp7;
+		var zPos = nextCave.localPosition;
+		zPos.z = shiftZ;
+		nextCave.localPosition = zPos;
 		// Each cave after the first starts at the local Y of the previous cave plus its lastY, so
 		// the floor heights join up; the first cave is pinned to Y 0.
 		if (lastCave != null) {
-			var _tmp8 = nextCave.localPosition;
-			_tmp8.y = (lastCave.localPosition.y + ((Cave) lastCave.GetComponent(typeof(Cave))).lastY);
-			nextCave.localPosition = _tmp8;
+			var yPos = nextCave.localPosition;
+			yPos.y = (lastCave.localPosition.y + ((Cave) lastCave.GetComponent(typeof(Cave))).lastY);
+			nextCave.localPosition = yPos;
 		}
 		else {
-			var _tmp9 = nextCave.localPosition;
-			_tmp9.y = 0;
-			nextCave.localPosition = _tmp9;
+			var yPos = nextCave.localPosition;
+			yPos.y = 0;
+			nextCave.localPosition = yPos;
 		}
 		shiftZ += Caves.caveLength;
 		lastCave = nextCave;

@@ -115,15 +115,13 @@ public class MenuUpgrades : Menu
 			HideMenus();
 			menus[_num].SetActive(true);
 			((Upgrade)menus[_num].GetComponent(typeof(Upgrade))).ShowMenu();
-			float posX = button[_num].transform.position.x;
 			// The highlight takes the tab button's x and y and keeps its own z.
-			Vector3 hoozer = hl.transform.position;
-			hoozer.x = posX;
-			hl.transform.position = hoozer;
-			float posY = button[_num].transform.position.y;
-			hoozer = hl.transform.position;
-			hoozer.y = posY;
-			hl.transform.position = hoozer;
+			Vector3 hlPos = hl.transform.position;
+			hlPos.x = button[_num].transform.position.x;
+			hl.transform.position = hlPos;
+			hlPos = hl.transform.position;
+			hlPos.y = button[_num].transform.position.y;
+			hl.transform.position = hlPos;
 		}
 	}
 	public void	HideMenus ()
@@ -163,14 +161,12 @@ public class MenuUpgrades : Menu
 		HideMenus();
 		menus[1].SetActive(true);
 		((Upgrade)menus[1].GetComponent(typeof(Upgrade))).ShowMenu();
-		float posX = button[1].transform.position.x;
-		Vector3 hoozer = hl.transform.position;
-		hoozer.x = posX;
-		hl.transform.position = hoozer;
-		float posY = button[1].transform.position.y;
-		hoozer = hl.transform.position;
-		hoozer.y = posY;
-		hl.transform.position = hoozer;
+		Vector3 hlPos = hl.transform.position;
+		hlPos.x = button[1].transform.position.x;
+		hl.transform.position = hlPos;
+		hlPos = hl.transform.position;
+		hlPos.y = button[1].transform.position.y;
+		hl.transform.position = hlPos;
 	}
 	public override void Close ()
 	{

@@ -92,34 +92,30 @@ public class Obstacle : MonoBehaviour
 			
 			if(yRot == 180)
 			{
-				int val = 15;
 				Vector3 pos = tf.localPosition;
-				pos.x = val;
+				pos.x = 15;
 				tf.localPosition = pos;
 			}
 			else
 			{
-				int val = -15;
 				Vector3 pos = tf.localPosition;
-				pos.x = val;
+				pos.x = -15;
 				tf.localPosition = pos;
 			}
 		}
 		
 		if(shiftZ != 0)
 		{
-			float pos = tf.position.z + shiftZ;
 			Vector3 newPos = tf.position;
-			newPos.z = pos;
+			newPos.z = tf.position.z + shiftZ;
 			tf.position = newPos;
 			
 			// Children move by -shiftZ, so they keep their world z while the parent moves. For
 			// example, shiftZ = 5 moves the parent +5 and each child -5 locally.
 			foreach(Transform t in tf)
 			{
-				float childPos = t.localPosition.z + (shiftZ * -1);
 				Vector3 newChildPos = t.localPosition;
-				newChildPos.z = childPos;
+				newChildPos.z = t.localPosition.z + (shiftZ * -1);
 				t.localPosition = newChildPos;
 			}
 		}

@@ -308,9 +308,8 @@ public class Player : MonoBehaviour
             {
                 coreSwitched = true;
                 // Moves the core cave to the next core
-                float coreZ = coreCave.position.z + Caves.sectLength + Caves.coreSectLength;
                 Vector3 coreP = coreCave.position;
-                coreP.z = coreZ;
+                coreP.z = coreCave.position.z + Caves.sectLength + Caves.coreSectLength;
                 coreCave.position = coreP;
             }
             // Point to next cave piece in the set of caves
@@ -378,9 +377,8 @@ public class Player : MonoBehaviour
             // Place the siren down to the last point in the sector creating a seamless loop
             if(!Director.coreScript.makeLoop)
             {
-                float v = siren.transform.position.z + Caves.coreSectLength;
                 Vector3 p = siren.transform.position;
-                p.z = v;
+                p.z = siren.transform.position.z + Caves.coreSectLength;
                 siren.transform.position = p;
             }
             else // Put the siren at the beginning of the level to refresh it
@@ -720,30 +718,26 @@ public class Player : MonoBehaviour
         // Set the reference y point in each world's main light to be the same as the player's
         if(Worlds.curWorld == 1)
         {
-            float v = 5.5f;
             Vector3 p = EchoLights.mainPointTF.position;
-            p.y = v;
+            p.y = 5.5f;
             EchoLights.mainPointTF.position = p;
         }
         else if(Worlds.curWorld == 3)
         {
-            float v = 33.7f;
             Vector3 p = EchoLights.mainPointTF.position;
-            p.y = v;
+            p.y = 33.7f;
             EchoLights.mainPointTF.position = p;
         }
         else if(Worlds.curWorld == 4)
         {
-            float v = 21.45312f;
             Vector3 p = EchoLights.mainPointTF.position;
-            p.y = v;
+            p.y = 21.45312f;
             EchoLights.mainPointTF.position = p;
         }
         else if(Worlds.curWorld == 5)
         {
-            float v = -2.264053f;
             Vector3 p = EchoLights.mainPointTF.position;
-            p.y = v;
+            p.y = -2.264053f;
             EchoLights.mainPointTF.position = p;
         }
     }
@@ -862,10 +856,9 @@ public class Player : MonoBehaviour
 
     public void SetThruster()
     {
-        int v = 0;
         Quaternion q = thrustPar.rotation;
         Vector3 eu = q.eulerAngles;
-        eu.z = v;
+        eu.z = 0;
         q.eulerAngles = eu;
         thrustPar.rotation = q;
     }

@@ -86,23 +86,20 @@ public class PowerUp : MonoBehaviour {
 			return;
 		
 		else if(pupPosY == pupY.top){
-			float y = top;
 			Vector3 pos = trans.localPosition;
-			pos.y = y;
+			pos.y = top;
 			trans.localPosition = pos;
 		}
 
 		else if(pupPosY == pupY.center){
-			float y2 = mid;
 			Vector3 pos2 = trans.localPosition;
-			pos2.y = y2;
+			pos2.y = mid;
 			trans.localPosition = pos2;
 		}
 		
 		else if(pupPosY == pupY.bottom){
-			float y3 = bot;
 			Vector3 pos3 = trans.localPosition;
-			pos3.y = y3;
+			pos3.y = bot;
 			trans.localPosition = pos3;
 		}
 	

@@ -18,11 +18,11 @@ public class SpinSet : MonoBehaviour {
 		// Turns speed degrees per second about local Y; 250 at 60 fps is about 4.2 degrees per
 		// frame.
 		float yAxis = tf.localRotation.eulerAngles.y + (speed * Time.deltaTime);
-		Quaternion x = tf.localRotation;
-		Vector3 temp_vector1 = x.eulerAngles;
-		temp_vector1.y = yAxis;
-		x.eulerAngles = temp_vector1;
-		tf.localRotation = x;
+		Quaternion rot = tf.localRotation;
+		Vector3 tempEuler = rot.eulerAngles;
+		tempEuler.y = yAxis;
+		rot.eulerAngles = tempEuler;
+		tf.localRotation = rot;
 	}
 	
 	public virtual void Main ()  {

@@ -37,10 +37,9 @@ public class Stump_W2 : MonoBehaviour
 	{
 		// A stump rotated about z gets its warning turned 180 degrees to match.
 		if (Mathf.Round (tf.rotation.eulerAngles.z) != 0) {
-			int temp_int1 = 180;
-			Vector3 temp_vector1 = warning.localEulerAngles;
-			temp_vector1.z = temp_int1;
-			warning.localEulerAngles = temp_vector1;
+			Vector3 tempEuler = warning.localEulerAngles;
+			tempEuler.z = 180;
+			warning.localEulerAngles = tempEuler;
 		}
 		((Strobe)warning.GetComponent (typeof(Strobe))).enabled = false;
 		// Stays disabled until the player enters the trigger; OpenUp turns it back on.

@@ -116,10 +116,9 @@ public class Turret : MonoBehaviour
 		StartCoroutine (shootLight.Shoot ());
 		bullet = pool.GetFromPool ();
 		bullet.tf.position = tf.position;
-		float temp_float1 = (bullet.tf.position.y + 1.945799f);
-		Vector3 temp_vector1 = bullet.tf.position;
-		temp_vector1.y = temp_float1;
-		bullet.tf.position = temp_vector1;
+		Vector3 tempPos = bullet.tf.position;
+		tempPos.y = bullet.tf.position.y + 1.945799f;
+		bullet.tf.position = tempPos;
 		bullet.Shoot ();
 	}
 

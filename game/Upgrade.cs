@@ -69,9 +69,9 @@ public class Upgrade : MonoBehaviour
 				//Move the BuyHL off the screen until a upgrade option is hovered
 				const int Y_OFF = -100;
 				// Vector3 is a struct, so the position is copied, edited and assigned back.
-				var change_y = hlBuy.position;
-				change_y.y = Y_OFF;
-				hlBuy.position = change_y;
+				var hlBuyPos = hlBuy.position;
+				hlBuyPos.y = Y_OFF;
+				hlBuy.position = hlBuyPos;
 			}
 		}
 		
@@ -94,9 +94,9 @@ public class Upgrade : MonoBehaviour
 				
 				//Move the BuyHL off the screen until a upgrade option is hovered
 				const int Y_OFF = -100;
-				var change_y = hlBuy.position;
-				change_y.y = Y_OFF;
-				hlBuy.position = change_y;
+				var hlBuyPos = hlBuy.position;
+				hlBuyPos.y = Y_OFF;
+				hlBuy.position = hlBuyPos;
 			}
 		}
 	}
@@ -174,15 +174,13 @@ public class Upgrade : MonoBehaviour
 			hl.gameObject.SetActive(true);
 			
 			//Set custom highlight (HL) that hovers over selected power up
-			var change_x = slot[PlayerData.curPup].transform.position.x;
-			var change_y = hl.position;
-				change_y.x = change_x;
-				hl.position = change_y;
+			var hlPos = hl.position;
+				hlPos.x = slot[PlayerData.curPup].transform.position.x;
+				hl.position = hlPos;
 			
-			var change_y2 = slot[PlayerData.curPup].transform.position.y;
-			var change_y3 = hl.position;
-				change_y3.y = change_y2;
-				hl.position = change_y3;
+			hlPos = hl.position;
+				hlPos.y = slot[PlayerData.curPup].transform.position.y;
+				hl.position = hlPos;
 			
 			//Start rotating the selected power up and weapon
 			if(pup[PlayerData.curPup])
@@ -195,15 +193,13 @@ public class Upgrade : MonoBehaviour
 			hl.gameObject.SetActive(true);
 			
 			//Set custom highlight (HL) that hovers over selected weapon
-			var change_x = slot[PlayerData.curWeapon].transform.position.x;
-			var change_x2 = hl.position;
-				change_x2.x = change_x;
-				hl.position = change_x2;
+			var hlPos = hl.position;
+				hlPos.x = slot[PlayerData.curWeapon].transform.position.x;
+				hl.position = hlPos;
 			
-			var change_y = slot[PlayerData.curWeapon].transform.position.y;
-			var change_y2 = hl.position;
-				change_y2.y = change_y;
-				hl.position = change_y2;
+			hlPos = hl.position;
+				hlPos.y = slot[PlayerData.curWeapon].transform.position.y;
+				hl.position = hlPos;
 		}
 			
 		// Category 4 has no single selection, so the highlight is hidden.
@@ -219,15 +215,13 @@ public class Upgrade : MonoBehaviour
 			PlayerData.curPup = _pup; //Set in PlayerData current power up 
 			
 			//Set custom highlight (HL) that hovers over selected power up
-			var change_x = slot[_pup].transform.position.x;
-			var change_y = hl.position;
-				change_y.x = change_x;
-				hl.position = change_y;
+			var hlPos = hl.position;
+				hlPos.x = slot[_pup].transform.position.x;
+				hl.position = hlPos;
 			
-			var change_y2 = slot[_pup].transform.position.y;
-			var change_y3 = hl.position;
-				change_y3.y = change_y2;
-				hl.position = change_y3;
+			hlPos = hl.position;
+				hlPos.y = slot[_pup].transform.position.y;
+				hl.position = hlPos;
 			
 			//Start rotating the selected power up and stop rotating for others
 			if(pup[PlayerData.curPup])
@@ -254,15 +248,13 @@ public class Upgrade : MonoBehaviour
 			PlayerData.curWeapon = _pup; //Set in PlayerData current weapon
 			
 			//Set custom highlight (HL) that hovers over selected weapon
-			var change_x = slot[_pup].transform.position.x;
-			var change_x2 = hl.position;
-				change_x2.x = change_x;
-				hl.position = change_x2;
+			var hlPos = hl.position;
+				hlPos.x = slot[_pup].transform.position.x;
+				hl.position = hlPos;
 			
-			var change_y = slot[_pup].transform.position.y;
-			var change_y2 = hl.position;
-				change_y2.y = change_y;
-				hl.position = change_y2;
+			hlPos = hl.position;
+				hlPos.y = slot[_pup].transform.position.y;
+				hl.position = hlPos;
 			
 			PlayerData.SetWeapon();	//Update selected weapon in player prefs
 				

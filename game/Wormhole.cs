@@ -24,21 +24,17 @@ public class Wormhole : MonoBehaviour{
 	
 	public void GetCoinStrings1(){
 		Component[] cs = GameObject.Find("Coins1").GetComponentsInChildren(typeof(CoinString));
-		CoinString c = null;
 		coinStrings1  = new CoinString[cs.Length];
 		for(int i = 0; i < cs.Length; i++){
-			c = cs[i] as CoinString;
-			coinStrings1[i] = c;
+			coinStrings1[i] = cs[i] as CoinString;
 		}
 	}
 	
 	public void GetCoinStrings2(){
 		Component[] cs = GameObject.Find("Coins2").GetComponentsInChildren(typeof(CoinString));
-		CoinString c = null;
 		coinStrings2  = new CoinString[cs.Length];
 		for(int i = 0; i < cs.Length; i++){
-			c = cs[i] as CoinString;
-			coinStrings2[i] = c;
+			coinStrings2[i] = cs[i] as CoinString;
 		}
 	}
 	
