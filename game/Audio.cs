@@ -118,7 +118,7 @@ public class Audio : MonoBehaviour
     GameObject GO;
 
     [NonSerialized]
-    public static float fadeTime = .075f;
+    public static float fadeVolume = .075f;
 
     public virtual void Awake()
     {
@@ -179,8 +179,8 @@ public class Audio : MonoBehaviour
         // Scans the whole scene on every call, so every AudioSource is stopped, including those on
         // other objects.
         allAudioSources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
-        foreach (AudioSource us in allAudioSources)
-            us.Stop();
+        foreach (AudioSource source in allAudioSources)
+            source.Stop();
     }
 
     // mute all game sounds
@@ -218,7 +218,7 @@ public class Audio : MonoBehaviour
     {
         fadeAudio = _as;
         origVol = fadeAudio.volume;
-        fadeTime = origVol;
+        fadeVolume = origVol;
         enabled = true;
     }
 
@@ -226,11 +226,11 @@ public class Audio : MonoBehaviour
     {
         // Exponential ease rather than a fixed duration: each frame removes about 10 times
         // deltaTime of the rest, so 0.8 falls to 0.01 in roughly half a second at 60 fps.
-        fadeTime = Mathf.Lerp(fadeTime, 0, Time.deltaTime*10);
-        fadeAudio.volume = fadeTime;
+        fadeVolume = Mathf.Lerp(fadeVolume, 0, Time.deltaTime*10);
+        fadeAudio.volume = fadeVolume;
         
         // Stopping at 0.01 avoids the long tail where the lerp never reaches zero.
-        if (fadeTime <= .01f)
+        if (fadeVolume <= .01f)
         {
             FadeComplete();
             enabled = false;
@@ -246,9 +246,9 @@ public class Audio : MonoBehaviour
     /// <summary>
     /// Overload that sets the fading source's volume directly, without the easing.
     /// </summary>
-    public virtual void Fading(float _time)
+    public virtual void Fading(float _volume)
     {
-        fadeAudio.volume = _time;
+        fadeAudio.volume = _volume;
     }
 
     public virtual void FadeComplete()

@@ -9,7 +9,7 @@ public class EnemyShip : MonoBehaviour {
 	float tarWobble;
 	float tarWob;
 	float wobSpeed;
-	float yVelocity;
+	float xVelocity;
 	
 	TakeDamage takeDamage;
 	
@@ -69,7 +69,7 @@ public class EnemyShip : MonoBehaviour {
 			
 		Vector3 shipPos = ship.localPosition;
 		// The sideways drift follows the tilt: a target of -20 degrees gives x = 0.5.
-		shipPos.x = Mathf.SmoothDamp(ship.localPosition.x, -tarWob * 0.025f, ref yVelocity, 0.4f);
+		shipPos.x = Mathf.SmoothDamp(ship.localPosition.x, -tarWob * 0.025f, ref xVelocity, 0.4f);
 		ship.localPosition = shipPos;
 		// eulerAngles.z is always 0 to 360, so negative targets are stored plus 360; the tilt must
 		// round exactly to the target before a new one is picked.

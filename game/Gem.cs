@@ -67,7 +67,7 @@ public class Gem : MonoBehaviour {
 		}
 	}
 	
-	public virtual void RotateCoin () { 
+	public virtual void RotateGem () { 
 		tf.Rotate(Vector3.up * Time.deltaTime * 300f);
 	}
 	
@@ -76,7 +76,7 @@ public class Gem : MonoBehaviour {
 	}
 	
 	public virtual void CheckCollect () {
-		RotateCoin();
+		RotateGem();
 		dist = Player.tf.position - tf.position;
 		sqr = dist.sqrMagnitude;
 		// Compared against the squared distance, so the real pickup radius is about 1.22 units,

@@ -81,7 +81,7 @@ public class HUD : MonoBehaviour
 	
 	
 	
-	float TESTVAR;
+	float pupStartTime;
 	
 	/// <summary>
 	/// Caches static references so other scripts can reach the HUD, meters and director. Both meter
@@ -314,7 +314,7 @@ public class HUD : MonoBehaviour
 			ht.Add("easeType", "easeInSine");
 			ht.Add("loopType", "pingPong");
 			iTween.ScaleTo(butGlow.gameObject, ht);
-			TESTVAR = Time.time;
+			pupStartTime = Time.time;
 			InvokeRepeating("UsingPowerUp", 0.001f, 0.05f);
 		}
 		else PowerDown();
@@ -326,11 +326,11 @@ public class HUD : MonoBehaviour
 		// Update the Meter
 		if(PlayerData.curPup == 4) {
 			// Boost drains in half its listed time. A time of 10 empties the meter over 5 s.
-			float boost = (((PlayerData.GetCurPupTime()/2) - (Time.time - TESTVAR)) / (PlayerData.GetCurPupTime()/2)) ;
+			float boost = (((PlayerData.GetCurPupTime()/2) - (Time.time - pupStartTime)) / (PlayerData.GetCurPupTime()/2)) ;
 			powerBar.localScale = new Vector3(boost, powerBar.localScale.y, powerBar.localScale.z);
 		}
 		else {
-			powerBar.localScale = new Vector3((PlayerData.GetCurPupTime() - (Time.time - TESTVAR)) / PlayerData.GetCurPupTime(), powerBar.localScale.y, powerBar.localScale.z);
+			powerBar.localScale = new Vector3((PlayerData.GetCurPupTime() - (Time.time - pupStartTime)) / PlayerData.GetCurPupTime(), powerBar.localScale.y, powerBar.localScale.z);
 		}
 		
 		// This stops the repeat started in UsePowerUp.

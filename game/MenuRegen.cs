@@ -12,7 +12,7 @@ public class MenuRegen : Menu
 	float timeStamp;
 	Vector3 origPos;
 	TextMesh textGem;
-	int gemToString;
+	int gemCost;
 	Transform tf;
 	GameObject txt_notEnough;
 	GameObject space;
@@ -51,16 +51,16 @@ public class MenuRegen : Menu
 		// The first death costs 1 gem. Later deaths cost Player.regenNum, capped at 16.
 		if(Player.died == 0)
 		{
-			gemToString = 1;
+			gemCost = 1;
 		}
 		else
 		{
-			gemToString = (int)Player.regenNum;
+			gemCost = (int)Player.regenNum;
 		}
-		if(gemToString >= 16)
-			gemToString = 16;
+		if(gemCost >= 16)
+			gemCost = 16;
 		
-		textGem.text = "x" + gemToString.ToString();
+		textGem.text = "x" + gemCost.ToString();
 		timeStamp = Time.time;
 		// Refreshes the countdown bar every 0.05 s, measured from timeStamp.
 		InvokeRepeating("TimeToRegen",0.001f,0.05f);
@@ -85,13 +85,13 @@ public class MenuRegen : Menu
 	public void Regenerate ()
 	{
 		// Not enough gems leaves the countdown running and only shows the notice.
-		if(gemToString <= PlayerData.totalGems)
+		if(gemCost <= PlayerData.totalGems)
 		{
 			Director.playingGame = true;
 			
 			Menus.optionsMenu.Show();
 			
-			PlayerData.totalGems -= gemToString;
+			PlayerData.totalGems -= gemCost;
 			PlayerData.SetGems();
 	
 			HUD.hudScript.go.SetActive(true);

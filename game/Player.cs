@@ -69,7 +69,7 @@ public class Player : MonoBehaviour
     private float tarThruster;
     private float curThrustScale;
     private Transform thrustPar;
-    private float yVelocity;
+    private float xVelocity;
     private Renderer shadRend;
     public static bool control;
     public static bool coreSwitched;
@@ -456,9 +456,8 @@ public class Player : MonoBehaviour
          * will have a slight increase on how much the ship wobbles up and down as it turns. Uses a same interpolation
          * technique as the render tailing to avoid a sudden break.
          */
-        float v = Mathf.SmoothDamp(playerModel.localPosition.x, -tarWob * 0.015f, ref yVelocity, 0.4f);
         Vector3 p = playerModel.localPosition;
-        p.x = v;
+        p.x = Mathf.SmoothDamp(playerModel.localPosition.x, -tarWob * 0.015f, ref xVelocity, 0.4f);
         playerModel.localPosition = p;
         // A new wobble target is picked only when the rounded roll angle equals the target
         // exactly. Targets are stored in the 0..360 range to match eulerAngles.

@@ -319,8 +319,8 @@ public class PlayerData : MonoBehaviour {
 	}
 	
 	
-	public static void SetHasWeapon(int _pup){
-		PlayerPrefs.SetInt("HasWeapon"+_pup, 1);
+	public static void SetHasWeapon(int _weapon){
+		PlayerPrefs.SetInt("HasWeapon"+_weapon, 1);
 		PlayerPrefs.Save();
 	}
 	
