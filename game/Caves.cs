@@ -382,7 +382,7 @@ public class Caves : MonoBehaviour {
 		player.parent = coreCave;
 		GameObject.Find("CameraPro").transform.parent = coreCave;
 		Director.fireBallScript.tf.parent = coreCave;
-		coreCave.position = new Vector3(0, 0, 0);
+		coreCave.position = Vector3.zero;
 		// The core cave is centred half a core length behind Z 0, so it runs from -300 to 0.
 		coreCave.position = new Vector3(0, 0, (coreCave.position.z) - (coreSectLength / 2));
 		player.parent = null;

@@ -160,7 +160,7 @@ public class CoreBeam : MonoBehaviour {
             col.size = (col.size = new Vector3(col.size.x,coreBeamCenter.localScale.y,col.size.z));
             col.center = (col.center = new Vector3(col.center.x,col.size.y/2,col.center.z));
 
-            flash.localScale = new Vector3(1,1,1) * 10;
+            flash.localScale = Vector3.one * 10;
             flash.localPosition = (flash.localPosition = new Vector3(flash.localPosition.x,coreBeamCenter.localScale.y,flash.localPosition.z));
 
         } else if (_size == 2) {
@@ -171,7 +171,7 @@ public class CoreBeam : MonoBehaviour {
             col.center = (col.center = new Vector3(col.center.x,col.size.y/2,col.center.z));
             beam.transform.localPosition = (beam.transform.localPosition = new Vector3(beam.transform.localPosition.x,(0.7f),beam.transform.localPosition.z));
 
-            flash.localScale = new Vector3(1,1,1) * 10;
+            flash.localScale = Vector3.one * 10;
             flash.localPosition = (flash.localPosition = new Vector3(flash.localPosition.x,flash.localScale.y/2,flash.localPosition.z));
 
 
@@ -183,7 +183,7 @@ public class CoreBeam : MonoBehaviour {
             col.center = (col.center = new Vector3(col.center.x,col.size.y/2,col.center.z));
             beam.transform.localPosition = (beam.transform.localPosition = new Vector3(beam.transform.localPosition.x,(0.5f),beam.transform.localPosition.z));
 
-            flash.localScale = new Vector3(1,1,1) * 10;
+            flash.localScale = Vector3.one * 10;
             flash.localPosition = (flash.localPosition = new Vector3(flash.localPosition.x,flash.localScale.y/2,flash.localPosition.z));
         }
 

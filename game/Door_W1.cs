@@ -28,8 +28,8 @@ public class Door_W1 : MonoBehaviour
 	float topOffset;
 	float botOffset;
 	
-	Vector3 origTop = new Vector3(0, 0,0);
-	Vector3 origBot = new Vector3(0,0,0);
+	Vector3 origTop = Vector3.zero;
+	Vector3 origBot = Vector3.zero;
 	
 	int randInt;
 	RaycastHit	hit;

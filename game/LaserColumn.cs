@@ -35,7 +35,7 @@ public class LaserColumn : MonoBehaviour
 		laserTF = tf.Find("LCLaser");
 		beam1 = tf.Find("LCBeamTop");
 		beam2 = tf.Find("LCBeamBot");
-		origTop = new Vector3(0,0,0);
+		origTop = Vector3.zero;
 		
 		
 		if(randType == 0) {

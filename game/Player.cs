@@ -558,7 +558,7 @@ public class Player : MonoBehaviour
         inputX = 0;
         inputY = 0;
         dir.x = shiftArrayUp[shiftNum];
-        playerTrans.eulerAngles = new Vector3(0, 0, 0);
+        playerTrans.eulerAngles = Vector3.zero;
         playerTrans.position = new Vector3(0, shiftArrayUp[shiftNum], -30);
         playerTrans.rotation = Quaternion.identity;
         targPos = playerTrans.position;

@@ -20,8 +20,8 @@ public class W1_Door_OC : MonoBehaviour
 	private float topOffset;
 	private float botOffset;
 	
-	private Vector3 origTop = new Vector3(0, 0, 0);
-	private Vector3 origBot = new Vector3(0, 0, 0);
+	private Vector3 origTop = Vector3.zero;
+	private Vector3 origBot = Vector3.zero;
 	
 	private Collider topCol;
 	private Collider botCol;
@@ -96,7 +96,7 @@ public class W1_Door_OC : MonoBehaviour
 		topOffset = Mathf.PingPong(Time.time, topMost); //Set speed to topMost seconds
 		top.transform.localPosition = origTop + new Vector3(0, topOffset, 0); //Set the new posiion
 		
-		botOffset = Mathf.PingPong(Time.time, 3.5f); //Set speed to topMost seconds
+		botOffset = Mathf.PingPong(Time.time, topMost); //Set speed to topMost seconds
 		bot.transform.localPosition = origBot - new Vector3(0, botOffset, 0); //Set the new posiion
 	}
 }

@@ -58,7 +58,7 @@ public static class Scenes
 	static ButtonMouse Button(string name, GameObject parent, GameObject menu, string func, int param = -999999, GameObject goFunc = null)
 	{
 		var go = Shown(name, parent);
-		go.layer = 19;
+		go.layer = Layer("Button");
 		Add<BoxCollider>(go);
 		var b = Add<ButtonMouse>(go);
 		b.menu = menu;
