@@ -137,8 +137,8 @@ public static class Scenes
 	{
 		guiCam = Add<Camera>(Go("CameraGUI"));
 		guiCam.tag = "GUICamera";
-		var pro = cameraPro = Go("CameraPro", null, 10, 4.76f, 25);
-		var game = Go("CameraGame", pro);
+		cameraPro = Go("CameraPro", null, 10, 4.76f, 25);
+		var game = Go("CameraGame", cameraPro);
 		Add<Camera>(game).fieldOfView = Camera2D.defFOV;
 		Add<CameraShake>(game);
 		Add<Cameras>(game);
@@ -147,7 +147,7 @@ public static class Scenes
 		var sun = Shown("SunCam", game, 0, 4, 10);
 		Add<SunCam>(sun);
 		Add<Flicker>(sun);
-		Add<Camera>(Go("MainCamera", pro));
+		Add<Camera>(Go("MainCamera", cameraPro));
 		var w3 = Go("W3_Camera");
 		Add<Camera>(w3);
 		w3.tag = "W3Cam";
@@ -216,8 +216,7 @@ public static class Scenes
 		foreach (var f in typeof(Audio).GetFields())
 			if (f.FieldType == typeof(AudioClip)) f.SetValue(audio, new AudioClip { name = f.Name });
 
-		var fog = Shown("FogPlate");
-		Add<FogPlate>(fog);
+		Add<FogPlate>(Shown("FogPlate"));
 		Add<SwipeControl>(Go("SwipeControl")).butLayer = "Button";
 	}
 
@@ -359,11 +358,11 @@ public static class Scenes
 		for (int i = 1; i <= 4; i++)
 		{
 			var slot = Go("Slot" + i, page, i * 2 - 5, 0, 0);
-			var values = Add<UpgradeSlot>(slot);
-			values.value = keys[i - 1];
-			values.description = keys[i - 1] + " ";
-			values.percents = new[] { "+0%", "+10%", "+20%", "+30%", "+40%", "+50%" };
-			values.cost = new[] { 250, 500, 1000, 2000, 4000, 8000 };
+			var slotScript = Add<UpgradeSlot>(slot);
+			slotScript.value = keys[i - 1];
+			slotScript.description = keys[i - 1] + " ";
+			slotScript.percents = new[] { "+0%", "+10%", "+20%", "+30%", "+40%", "+50%" };
+			slotScript.cost = new[] { 250, 500, 1000, 2000, 4000, 8000 };
 			Shown("slot_coin", slot);
 			Button("ButPlus", slot, menu, "AddUpgrade", goFunc: slot);
 			for (int n = 1; n <= 5; n++) Shown("up_notch_" + n, slot).renderer.enabled = false;
@@ -619,8 +618,7 @@ public static class Scenes
 
 	static void Pools()
 	{
-		var coins = Go("PoolCoins", null, 0, -100, 0);
-		var pool = Add<ObjectPool>(coins);
+		var pool = Add<ObjectPool>(Go("PoolCoins", null, 0, -100, 0));
 		pool.total = 80;
 		pool.@object = Shown("Coin");
 		Add<Coin>(pool.@object);

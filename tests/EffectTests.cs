@@ -7,15 +7,9 @@ using Xunit;
 public class EffectTests : GameTest
 {
 	static void Frame() { Host.Frame(Play.Dt); }
-	// Runs frames of 1/60 s until the condition holds, at most seconds * 60 of them.
-	static bool Until(Func<bool> done, float seconds)
-	{
-		for (int i = 0; i < seconds * 60 && !done(); i++) Frame();
-		return done();
-	}
 	static GameObject Fader(string name) { return Child("CameraFade/" + name); }
-	static Vector4 Shader(GameObject go, string prop) { return go.renderer.sharedMaterial.GetVector(prop); }
-	static Vector4 Shader(Transform t, string prop) { return Shader(t.gameObject, prop); }
+	static Vector4 MaterialVector(GameObject go, string prop) { return go.renderer.sharedMaterial.GetVector(prop); }
+	static Vector4 MaterialVector(Transform t, string prop) { return MaterialVector(t.gameObject, prop); }
 	static float Facing(Transform t, Vector3 target) { return Vector3.Dot(t.forward, (target - t.position).normalized); }
 
 	// Follows a fader from the frame after it was shown until it is hidden: its value must move
@@ -41,9 +35,9 @@ public class EffectTests : GameTest
 		Frame(); // Scene_Preload loads Scene_Game at the end of this frame.
 		Frame();
 		var black = Fader("FaderTrans");
-		Func<float> blackAlpha = () => Shader(black, "_echoRGBA").w;
+		Func<float> blackAlpha = () => MaterialVector(black, "_echoRGBA").w;
 		Assert.True(black.activeInHierarchy && Get<Camera>("CameraFade").enabled);
-		Assert.Equal(new Vector4(2, 2, 2, 2), Shader(black, "_echoRGBA"));
+		Assert.Equal(new Vector4(2, 2, 2, 2), MaterialVector(black, "_echoRGBA"));
 		// The black stays up while the caves are set up (0.35 s), then fades out.
 		Assert.True(Until(() => blackAlpha() < 2, 1));
 		Assert.InRange(Time.time, 0.35f, 0.45f);
@@ -51,7 +45,7 @@ public class EffectTests : GameTest
 		// The title menu then flashes in from white (the add quad at half tint).
 		var white = Fader("FaderAdd");
 		Assert.True(Until(() => white.activeInHierarchy, 2));
-		AssertFade(white, () => Shader(white, "_TintColor").w, 0.5f, 0, 0.65f);
+		AssertFade(white, () => MaterialVector(white, "_TintColor").w, 0.5f, 0, 0.65f);
 		Assert.True(Menus.mainMenu.enabled);
 		Assert.Empty(Host.Errors);
 	}
@@ -76,8 +70,8 @@ public class EffectTests : GameTest
 		// A gem flashes the vignette green.
 		var vin = Fader("FaderVin");
 		Assert.True(Until(() => vin.activeInHierarchy, 30));
-		AssertFade(vin, () => Shader(vin, "_TintColor").w, 0.75f, 0, 0.35f);
-		Assert.Equal(new Vector4(0.5f, 2, 0, 0), Shader(vin, "_TintColor"));
+		AssertFade(vin, () => MaterialVector(vin, "_TintColor").w, 0.75f, 0, 0.35f);
+		Assert.Equal(new Vector4(0.5f, 2, 0, 0), MaterialVector(vin, "_TintColor"));
 
 		// A boost pickup slows time, widens the view and fades in its own vignette, then undoes it.
 		var boostVin = Child("CameraPro/CameraGame/BoostVin");
@@ -86,7 +80,7 @@ public class EffectTests : GameTest
 		Assert.True(Until(() => Time.timeScale == 0.5f, 8));
 		Assert.True(boostVin.activeInHierarchy);
 		Assert.Equal(Camera2D.defFOV + 20, gameCam.fieldOfView);
-		Assert.InRange(Shader(boostVin, "_TintColor").w, 0.7f, 0.75f);
+		Assert.InRange(MaterialVector(boostVin, "_TintColor").w, 0.7f, 0.75f);
 		Assert.True(Until(() => !PowerUps.boostOn, 15));
 		Assert.False(boostVin.activeInHierarchy);
 		Assert.Equal(1, Time.timeScale);
@@ -105,7 +99,7 @@ public class EffectTests : GameTest
 		var black = Fader("FaderTrans");
 		var load = Fader("LoadScreen");
 		Assert.True(Until(() => black.activeInHierarchy, 3));
-		AssertFade(black, () => Shader(black, "_echoRGBA").w, 0, 2, 0.75f);
+		AssertFade(black, () => MaterialVector(black, "_echoRGBA").w, 0, 2, 0.75f);
 		Assert.True(load.activeInHierarchy && Get<Camera>("CameraFade").enabled);
 		// Behind the load screen the game resets and the intro starts again, fading in from black.
 		Assert.True(Until(() => !load.activeInHierarchy, 0.5f));
@@ -158,9 +152,9 @@ public class EffectTests : GameTest
 		// While the intro cave is shown during setup, PulseGlow brightens its glow from 0.5 to 4
 		// over a second.
 		var glow = Go("CaveIntro/Props/Glow");
-		float bright = Shader(glow, "_echoRGBA").x;
+		float bright = MaterialVector(glow, "_echoRGBA").x;
 		Frame();
-		Assert.Equal(bright + 3.5f * Play.Dt, Shader(glow, "_echoRGBA").x, 4);
+		Assert.Equal(bright + 3.5f * Play.Dt, MaterialVector(glow, "_echoRGBA").x, 4);
 		Assert.InRange(bright, 0.5f, 0.7f);
 		// The title's words slide in from 4 units aside to their scene places and stop.
 		var razor = Go("Menu_Main/TitleRazor").transform;
@@ -218,11 +212,11 @@ public class EffectTests : GameTest
 		Transform fan = props.Find("Fan"), sign = props.Find("Sign"), lava = props.Find("Lava"), steam = props.Find("Steam");
 		Transform spinner = Go("CoreCave/CoreSiren/SirenSpinner").transform, siren = Go("SirenLight/Light").transform;
 		var fog = Go("FogPlate");
-		float fanY = fan.localEulerAngles.y, spinZ = spinner.localEulerAngles.z, sirenY = siren.localEulerAngles.y, lavaX = Shader(lava, "_echoUV").x;
+		float fanY = fan.localEulerAngles.y, spinZ = spinner.localEulerAngles.z, sirenY = siren.localEulerAngles.y, lavaX = MaterialVector(lava, "_echoUV").x;
 		Frame();
 		Assert.Equal(250 * Play.Dt, Mathf.DeltaAngle(fanY, fan.localEulerAngles.y), 2); // SpinSet
 		Assert.Equal(-300 * Play.Dt, Mathf.DeltaAngle(spinZ, spinner.localEulerAngles.z), 2); // CoreSirenLight
-		Assert.Equal(0.5f * Play.Dt, Shader(lava, "_echoUV").x - lavaX, 4); // AniOffset
+		Assert.Equal(0.5f * Play.Dt, MaterialVector(lava, "_echoUV").x - lavaX, 4); // AniOffset
 		Assert.NotEqual(sirenY, siren.localEulerAngles.y); // SirenLight follows World1.lightRot
 		Assert.Equal(0, Mathf.DeltaAngle(World1.lightRot * -360, siren.localEulerAngles.y), 2);
 		// Billboard, LookAtCamera and SmoothLookAt keep their objects turned to their targets.
@@ -234,13 +228,13 @@ public class EffectTests : GameTest
 		var signSteps = new List<float>();
 		var steamSteps = new List<float>();
 		Vector2 uv = sign.renderer.sharedMaterial.GetTextureOffset("_MainTex");
-		Vector4 echoUV = Shader(steam, "_echoUV");
+		Vector4 echoUV = MaterialVector(steam, "_echoUV");
 		for (int i = 0; i < 60; i++)
 		{
 			Frame();
 			var nextUV = sign.renderer.sharedMaterial.GetTextureOffset("_MainTex");
 			if (!nextUV.Equals(uv)) signSteps.Add(Mathf.Repeat(nextUV.x - uv.x, 1));
-			var nextEcho = Shader(steam, "_echoUV");
+			var nextEcho = MaterialVector(steam, "_echoUV");
 			if (!nextEcho.Equals(echoUV)) steamSteps.Add(Mathf.Repeat(nextEcho.x - echoUV.x, 8));
 			uv = nextUV;
 			echoUV = nextEcho;
@@ -252,12 +246,12 @@ public class EffectTests : GameTest
 
 		// The fog plate comes back at each new cave piece and fades out in the world's fog colour;
 		// its copy behind stays solid.
-		Assert.True(Until(() => Shader(fog, "_echoRGBA").w > 0.9f, 6));
-		float fogAlpha = Shader(fog, "_echoRGBA").w;
+		Assert.True(Until(() => MaterialVector(fog, "_echoRGBA").w > 0.9f, 6));
+		float fogAlpha = MaterialVector(fog, "_echoRGBA").w;
 		Frame();
 		var fogColor = Worlds.world[1].fogColor;
-		Assert.Equal(new Vector4(fogColor.r, fogColor.g, fogColor.b, fogAlpha * (1 - 2.5f * Play.Dt)), Shader(fog, "_echoRGBA"));
-		Assert.Equal(new Vector4(fogColor.r, fogColor.g, fogColor.b, 1), Shader(Go("FogPlate(Clone)"), "_echoRGBA"));
+		Assert.Equal(new Vector4(fogColor.r, fogColor.g, fogColor.b, fogAlpha * (1 - 2.5f * Play.Dt)), MaterialVector(fog, "_echoRGBA"));
+		Assert.Equal(new Vector4(fogColor.r, fogColor.g, fogColor.b, 1), MaterialVector(Go("FogPlate(Clone)"), "_echoRGBA"));
 
 		// RotateAfterSet turned every rock once it was placed, then switched off.
 		var rocks = Caves.allCaves.Select(c => c.transform.Find("Rock")).Where(r => r != null).ToList();
@@ -275,7 +269,7 @@ public class EffectTests : GameTest
 		float alpha = flash.alpha;
 		Frame();
 		Assert.True(flash.alpha < alpha);
-		Assert.Equal(flash.alpha / 2, Shader(flash.transform, "_TintColor").w, 4);
+		Assert.Equal(flash.alpha / 2, MaterialVector(flash.transform, "_TintColor").w, 4);
 		Assert.Equal(Vector3.one * flash.size, flash.transform.localScale);
 		Assert.Equal(new Vector3(0, 90, 0), flash.transform.eulerAngles);
 		Play.Wait(0.3f);
@@ -294,7 +288,7 @@ public class EffectTests : GameTest
 		for (int i = 0; i < 3; i++)
 		{
 			float pulse = Mathf.PingPong(Time.time * 10, 0.56f) + 1;
-			Assert.Equal(new Vector4(pulse, pulse, pulse, 1), Shader(warning, "_echoRGBA"));
+			Assert.Equal(new Vector4(pulse, pulse, pulse, 1), MaterialVector(warning, "_echoRGBA"));
 			Frame();
 		}
 		Assert.Empty(Host.Errors);

@@ -37,6 +37,12 @@ public abstract class GameTest : IDisposable
 		Play.Wait(3);
 	}
 
+	// Runs frames of 1/60 s until the condition holds, for at most the given seconds.
+	protected static bool Until(Func<bool> done, float seconds = 60)
+	{
+		for (int i = 0; i < seconds * 60 && !done(); i++) Host.Frame(Play.Dt);
+		return done();
+	}
 	protected static GameObject Go(string path) { return GameObject.Find(path); }
 	// A child of an active object, active or not: "Root/Child/...".
 	protected static GameObject Child(string path)

@@ -6,12 +6,6 @@ using Xunit;
 
 public class PlayTests : GameTest
 {
-	// Runs frames until the condition holds, for at most the given seconds.
-	static bool Until(Func<bool> done, float seconds = 60)
-	{
-		for (int i = 0; i < seconds * 60 && !done(); i++) Host.Frame(Play.Dt);
-		return done();
-	}
 	static void FlyTo(float z) { Assert.True(Until(() => Player.tf.position.z >= z), "ship reached z " + z); }
 	static Transform FuelBar { get { return Go("HUD/PowerBar/Meters/BarFuel/Bar").transform; } }
 	static bool Flash { get { return Child("CameraFade/FaderVin").activeInHierarchy; } }
@@ -272,7 +266,7 @@ public class PlayTests : GameTest
 		Assert.Empty(Host.Errors);
 	}
 
-	// Seed 2 lays a mine and a turret early in section 1 (found by lookup), before the first core.
+	// Seed 2 lays a mine and a turret early in section 1, before the first core.
 	[Fact]
 	public void MinesTurretsAndCoreBeamsDieTheirOwnWay()
 	{

@@ -1,6 +1,6 @@
 // Host API of the engine stand-in (not part of Unity): what the Unity player itself would do.
 // The play program and the tests use it to register and load scenes, run frames, feed input,
-// deliver collisions, and set the platform, screen, layers and saved-prefs file.
+// deliver collisions, and set the platform, layers and saved-prefs file.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,7 +26,7 @@ namespace UnityEngine
 			Engine.objects.Clear(); Engine.behaviours.Clear(); Engine.coroutines.Clear(); Engine.invokes.Clear();
 			Engine.destroyQueue.Clear(); Engine.loadQueue.Clear(); Engine.scenes.Clear();
 			Time.time = 0; Time.deltaTime = 0; Time.frameCount = 0; Time.scale = 1;
-			Input.held.Clear(); Input.last.Clear(); Input.axes.Clear(); Input.frameTouches = new Touch[0];
+			Input.held.Clear(); Input.last.Clear(); Input.frameTouches = new Touch[0];
 			Physics.ignored.Clear();
 			AudioListener.volume = 1;
 			RenderSettings.ambientLight = RenderSettings.fogColor = new Color();
@@ -54,7 +54,6 @@ namespace UnityEngine
 
 		public static void SetLayers(params string[] names) { Array.Clear(Engine.layers); names.CopyTo(Engine.layers, 0); }
 		public static void SetPlatform(RuntimePlatform platform) { Application.platform = platform; }
-		public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
 
 		public static void RegisterScene(string name, Action build) { Engine.scenes[name] = build; }
 		public static void LoadScene(string name) { Engine.Load(name, false); }
@@ -63,7 +62,6 @@ namespace UnityEngine
 		public static void Frame(float dt) { Engine.Frame(dt); }
 
 		public static void SetKey(KeyCode key, bool down) { if (down) Input.held.Add(key); else Input.held.Remove(key); }
-		public static void SetAxis(string name, float value) { Input.axes[name] = value; }
 		public static void SetTouches(params Touch[] touches) { Input.frameTouches = touches; }
 
 		// Physics reports that a touched b: OnCollisionEnter and OnTriggerEnter go to a's behaviours,

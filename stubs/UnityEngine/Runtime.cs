@@ -35,19 +35,16 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static HashSet<KeyCode> held = new HashSet<KeyCode>(), last = new HashSet<KeyCode>();
-		internal static Dictionary<string, float> axes = new Dictionary<string, float>();
 		internal static Touch[] frameTouches = new Touch[0];
 		internal static bool reset;
 
 		public static bool GetKey(KeyCode key) { return !reset && held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return !reset && held.Contains(key) && !last.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return !reset && !held.Contains(key) && last.Contains(key); }
-		// Axes the host sets win; otherwise the arrow keys give -1, 0 or 1.
+		// The arrow keys give -1, 0 or 1.
 		public static float GetAxis(string axisName)
 		{
 			if (reset) return 0;
-			float v;
-			if (axes.TryGetValue(axisName, out v)) return v;
 			if (axisName == "Horizontal") return (GetKey(KeyCode.RightArrow) ? 1 : 0) - (GetKey(KeyCode.LeftArrow) ? 1 : 0);
 			if (axisName == "Vertical") return (GetKey(KeyCode.UpArrow) ? 1 : 0) - (GetKey(KeyCode.DownArrow) ? 1 : 0);
 			return 0;
