@@ -76,7 +76,7 @@ public class CoreBeam : MonoBehaviour {
 
     public virtual void Damage() {
         //real quick, set the flash
-        flash.position = (flash.position = new Vector3(flash.position.x, takeDamage.damagePos.y, flash.position.z));
+        flash.position = new Vector3(flash.position.x, takeDamage.damagePos.y, flash.position.z);
         flash.LookAt(GameObject.Find("CameraGame").transform);
         //update color
         Director.coreScript.flashColor = Random.Range(.3f, 1f);
@@ -89,7 +89,7 @@ public class CoreBeam : MonoBehaviour {
         //this is to prevent bugs with the ending
         if (!Player.dead) {
             //set the flash
-            Director.coreScript.exp.position = (Director.coreScript.exp.position = new Vector3(Director.coreScript.exp.position.x, (tf.position.y + col.center.y), Director.coreScript.exp.position.z));
+            Director.coreScript.exp.position = new Vector3(Director.coreScript.exp.position.x, (tf.position.y + col.center.y), Director.coreScript.exp.position.z);
             Director.coreScript.expPart.Play();
 
             //sound
@@ -152,45 +152,45 @@ public class CoreBeam : MonoBehaviour {
         if (_size == 1) {
             // One beam fills the full height of 10; two take 5 each and three take 3.333333 each,
             // splitting 10 evenly.
-            coreBeamCenter.localScale = (coreBeamCenter.localScale = new Vector3(coreBeamCenter.localScale.x,10f,coreBeamCenter.localScale.z));
+            coreBeamCenter.localScale = new Vector3(coreBeamCenter.localScale.x,10f,coreBeamCenter.localScale.z);
             // The top cap sits 0.8 below the beam top in every case: 9.2, 4.2, 2.933333.
-            capT.localPosition = (capT.localPosition = new Vector3(0,9.2f,0));
+            capT.localPosition = new Vector3(0,9.2f,0);
             // For one beam the collider spans the whole beam height; the centre at half the size
             // keeps its bottom at zero.
-            col.size = (col.size = new Vector3(col.size.x,coreBeamCenter.localScale.y,col.size.z));
-            col.center = (col.center = new Vector3(col.center.x,col.size.y/2,col.center.z));
+            col.size = new Vector3(col.size.x,coreBeamCenter.localScale.y,col.size.z);
+            col.center = new Vector3(col.center.x,col.size.y/2,col.center.z);
 
             flash.localScale = Vector3.one * 10;
-            flash.localPosition = (flash.localPosition = new Vector3(flash.localPosition.x,coreBeamCenter.localScale.y,flash.localPosition.z));
+            flash.localPosition = new Vector3(flash.localPosition.x,coreBeamCenter.localScale.y,flash.localPosition.z);
 
         } else if (_size == 2) {
-            coreBeamCenter.localScale = (coreBeamCenter.localScale = new Vector3(coreBeamCenter.localScale.x,5,coreBeamCenter.localScale.z));
-            capT.localPosition = (capT.localPosition = new Vector3(0,4.2f,0));
+            coreBeamCenter.localScale = new Vector3(coreBeamCenter.localScale.x,5,coreBeamCenter.localScale.z);
+            capT.localPosition = new Vector3(0,4.2f,0);
             // With 2 beams the collider is 70% of the beam height: 5 * 0.7 = 3.5.
-            col.size = (col.size = new Vector3(col.size.x,coreBeamCenter.localScale.y - (coreBeamCenter.localScale.y * .3f),col.size.z));
-            col.center = (col.center = new Vector3(col.center.x,col.size.y/2,col.center.z));
-            beam.transform.localPosition = (beam.transform.localPosition = new Vector3(beam.transform.localPosition.x,(0.7f),beam.transform.localPosition.z));
+            col.size = new Vector3(col.size.x,coreBeamCenter.localScale.y - (coreBeamCenter.localScale.y * .3f),col.size.z);
+            col.center = new Vector3(col.center.x,col.size.y/2,col.center.z);
+            beam.transform.localPosition = new Vector3(beam.transform.localPosition.x,(0.7f),beam.transform.localPosition.z);
 
             flash.localScale = Vector3.one * 10;
-            flash.localPosition = (flash.localPosition = new Vector3(flash.localPosition.x,flash.localScale.y/2,flash.localPosition.z));
+            flash.localPosition = new Vector3(flash.localPosition.x,flash.localScale.y/2,flash.localPosition.z);
 
 
         } else if (_size == 3) {
-            coreBeamCenter.localScale = (coreBeamCenter.localScale = new Vector3(coreBeamCenter.localScale.x,3.333333f,coreBeamCenter.localScale.z));
-            capT.localPosition = (capT.localPosition = new Vector3(0,2.933333f,0));
+            coreBeamCenter.localScale = new Vector3(coreBeamCenter.localScale.x,3.333333f,coreBeamCenter.localScale.z);
+            capT.localPosition = new Vector3(0,2.933333f,0);
             // With 3 beams: 3.333333 * 0.7 ≈ 2.33.
-            col.size = (col.size = new Vector3(col.size.x,coreBeamCenter.localScale.y - ((coreBeamCenter.localScale.y * .3f)),col.size.z));
-            col.center = (col.center = new Vector3(col.center.x,col.size.y/2,col.center.z));
-            beam.transform.localPosition = (beam.transform.localPosition = new Vector3(beam.transform.localPosition.x,(0.5f),beam.transform.localPosition.z));
+            col.size = new Vector3(col.size.x,coreBeamCenter.localScale.y - ((coreBeamCenter.localScale.y * .3f)),col.size.z);
+            col.center = new Vector3(col.center.x,col.size.y/2,col.center.z);
+            beam.transform.localPosition = new Vector3(beam.transform.localPosition.x,(0.5f),beam.transform.localPosition.z);
 
             flash.localScale = Vector3.one * 10;
-            flash.localPosition = (flash.localPosition = new Vector3(flash.localPosition.x,flash.localScale.y/2,flash.localPosition.z));
+            flash.localPosition = new Vector3(flash.localPosition.x,flash.localScale.y/2,flash.localPosition.z);
         }
 
         // This last step overrides the per-size position; the flash ends at half the beam height
         // and at scale 20.
         flash.localScale *= 2;
-        flash.localPosition = (flash.localPosition = new Vector3(flash.localPosition.x,coreBeamCenter.localScale.y/2,flash.localPosition.z));
+        flash.localPosition = new Vector3(flash.localPosition.x,coreBeamCenter.localScale.y/2,flash.localPosition.z);
     }
 	
 	public virtual void Main () {

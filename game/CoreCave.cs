@@ -199,7 +199,7 @@ public class CoreCave : MonoBehaviour {
         //set the firestarter bonus prize
         Director.fireBallScript.tf.position = tf.position;
         // Places the fireball at the core's x and z and at a fixed height of 4.
-        Director.fireBallScript.tf.position = (Director.fireBallScript.tf.position = new Vector3(Director.fireBallScript.tf.position.x, 4, Director.fireBallScript.tf.position.z));
+        Director.fireBallScript.tf.position = new Vector3(Director.fireBallScript.tf.position.x, 4, Director.fireBallScript.tf.position.z);
         Director.fireBallScript.gameObject.SetActive(true);
 
 
@@ -253,7 +253,7 @@ public class CoreCave : MonoBehaviour {
 
     public virtual void ResetCore() {
         //set start location based from above
-        tf.position = (tf.position = new Vector3(tf.position.x,tf.position.y,0 - Caves.coreSectLength/2));
+        tf.position = new Vector3(tf.position.x,tf.position.y,0 - Caves.coreSectLength/2);
 
         //destroy the core script
         coreScript.enabled = false;
@@ -318,15 +318,15 @@ public class CoreCave : MonoBehaviour {
         // Beams are stacked in steps of 10 divided by the beam count, matching the heights set in
         // SetSize.
         if (numOfBeams == 1) {
-            beams[1].transform.localPosition = (beams[1].transform.localPosition = new Vector3(beams[1].transform.localPosition.x,0,beams[1].transform.localPosition.z));
+            beams[1].transform.localPosition = new Vector3(beams[1].transform.localPosition.x,0,beams[1].transform.localPosition.z);
 
         } else if (numOfBeams == 2) {
-            beams[1].transform.localPosition = (beams[1].transform.localPosition = new Vector3(beams[1].transform.localPosition.x,0,beams[1].transform.localPosition.z));
-            beams[2].transform.localPosition = (beams[2].transform.localPosition = new Vector3(beams[2].transform.localPosition.x,5,beams[2].transform.localPosition.z));
+            beams[1].transform.localPosition = new Vector3(beams[1].transform.localPosition.x,0,beams[1].transform.localPosition.z);
+            beams[2].transform.localPosition = new Vector3(beams[2].transform.localPosition.x,5,beams[2].transform.localPosition.z);
         } else if (numOfBeams == 3) {
-            beams[1].transform.localPosition = (beams[1].transform.localPosition = new Vector3(beams[1].transform.localPosition.x,0,beams[1].transform.localPosition.z));
-            beams[2].transform.localPosition = (beams[2].transform.localPosition = new Vector3(beams[2].transform.localPosition.x,3.3333333f,beams[2].transform.localPosition.z));
-            beams[3].transform.localPosition = (beams[3].transform.localPosition = new Vector3(beams[3].transform.localPosition.x,6.6666665f,beams[3].transform.localPosition.z));
+            beams[1].transform.localPosition = new Vector3(beams[1].transform.localPosition.x,0,beams[1].transform.localPosition.z);
+            beams[2].transform.localPosition = new Vector3(beams[2].transform.localPosition.x,3.3333333f,beams[2].transform.localPosition.z);
+            beams[3].transform.localPosition = new Vector3(beams[3].transform.localPosition.x,6.6666665f,beams[3].transform.localPosition.z);
         }
     }
 

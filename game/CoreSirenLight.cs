@@ -22,13 +22,13 @@ public class CoreSirenLight : MonoBehaviour {
 
     public virtual void ResetSiren() {
         // Puts the siren's parent at a fixed world position.
-        tf.parent.position = (tf.parent.position = new Vector3(7, 8, 13));
+        tf.parent.position = new Vector3(7, 8, 13);
     }
 	
 	// Update is called once per frame
     public virtual void Update() {
         // Spins at 300 degrees per second about local z; the sign sets the direction.
-        tf.localEulerAngles = (tf.localEulerAngles = new Vector3(tf.localEulerAngles.x, tf.localEulerAngles.y, tf.localEulerAngles.z + (-300 * Time.deltaTime)));
+        tf.localEulerAngles = new Vector3(tf.localEulerAngles.x, tf.localEulerAngles.y, tf.localEulerAngles.z + (-300 * Time.deltaTime));
     }
 	
 	public virtual void Main () {

@@ -94,7 +94,7 @@ public static class Play
 	public static string Show()
 	{
 		var text = new StringBuilder();
-		var menus = new[] { global::Menus.mainMenu, global::Menus.optionsMenu, global::Menus.regenMenu, global::Menus.gameOver, global::Menus.upgrades };
+		var menus = new[] { Menus.mainMenu, Menus.optionsMenu, Menus.regenMenu, Menus.gameOver, Menus.upgrades };
 		text.AppendLine("menus: " + string.Join(" ", menus.Where(m => m != null && m.gameObject.activeInHierarchy && m.enabled).Select(m => m.name)));
 		foreach (TextMesh t in UnityEngine.Object.FindObjectsOfType(typeof(TextMesh)))
 			text.AppendLine(PathOf(t.transform) + ": " + t.text);

@@ -251,7 +251,7 @@ public static class Scenes
 
 	static void Menus()
 	{
-		Add<global::Menus>(Go("Menus"));
+		Add<Menus>(Go("Menus"));
 		foreach (var name in new[] { "HL_Back", "HL_Main", "HL_Options", "HL_Quit", "HL_Regen", "HL_Slot_Selected", "HLBuy" }) Shown(name);
 
 		var main = Go("Menu_Main");
@@ -394,7 +394,7 @@ public static class Scenes
 
 		var intro = Go("CaveIntro");
 		Add<CaveIntro>(intro);
-		Add<global::Cave>(intro);
+		Add<Cave>(intro);
 		var door = Go("DoorIntro", intro, 0, 4, 0);
 		Add<DoorIntro>(door);
 		Add<AniMove>(Shown("Top", door));
@@ -423,7 +423,7 @@ public static class Scenes
 	static void Piece(string name, GameObject group, int i)
 	{
 		var cave = Go(name, group);
-		Add<global::Cave>(cave);
+		Add<Cave>(cave);
 		Coins(cave, 20, coinY.random, false);
 		Coins(cave, 100, i % 2 == 0 ? coinY.center : coinY.top, true);
 		if (i % 3 == 0) PowerUp(cave, 70);
@@ -464,7 +464,7 @@ public static class Scenes
 	static void Gem(GameObject cave, float z)
 	{
 		var g = Shown("Gem", cave, 0, 4, z);
-		var gem = Add<global::Gem>(g);
+		var gem = Add<Gem>(g);
 		gem.gemPosY = gemY.center;
 		gem.alwaysActive = true;
 		Add<Light>(Go("GemLight", g));
@@ -486,7 +486,7 @@ public static class Scenes
 		var obs = Add<Obstacle>(mine);
 		obs.mid = true;
 		obs.afterSet = "AfterPosSet";
-		Add<global::Mine>(mine);
+		Add<Mine>(mine);
 		Damage(Go("Col_Mine", mine), mine, "BlowUp");
 		Shown("MineModel", mine);
 		Add<Light>(Go("MineLight", mine));
@@ -497,7 +497,7 @@ public static class Scenes
 	{
 		var turret = Go("Turret", cave, 0, 0, z);
 		Add<Obstacle>(turret).bot = true;
-		Add<global::Turret>(turret);
+		Add<Turret>(turret);
 		Add<ParticleSystem>(Go("Exp", turret));
 		Damage(Go("TurretCol", turret), turret, "Die");
 		var light = Go("TurretLight", turret);
@@ -510,7 +510,7 @@ public static class Scenes
 	{
 		var ship = Go("EnemyShip", cave, 0, 4, z);
 		Damage(ship, null, "Die");
-		Add<global::EnemyShip>(ship);
+		Add<EnemyShip>(ship);
 		Shown("ship_enemy", ship);
 		Add<Light>(Hidden(Go("ExpLight", ship)));
 		Add<ParticleSystem>(Go("Exp", ship));
@@ -572,7 +572,7 @@ public static class Scenes
 	{
 		var vortex = Shown("Vortex", cave, 0, 4, z);
 		Add<BoxCollider>(vortex).isTrigger = true;
-		Add<global::Vortex>(vortex);
+		Add<Vortex>(vortex);
 	}
 
 	static void Core()
@@ -581,7 +581,7 @@ public static class Scenes
 		Add<CoreCave>(core).coreAmb = new Color(0.3f, 0.4f, 0.5f, 1);
 		Add<ParticleSystem>(Go("Exp", core));
 		var spinners = Go("Core", core);
-		Add<global::Core>(spinners);
+		Add<Core>(spinners);
 		var beams = Go("CoreBeam", spinners);
 		Shown("BeamFlash", beams);
 		for (int i = 1; i <= 3; i++)
@@ -644,7 +644,7 @@ public static class Scenes
 	static void Wormhole()
 	{
 		var worm = Go("Wormhole", null, -3000, 0, 0);
-		Add<global::Wormhole>(worm);
+		Add<Wormhole>(worm);
 		var first = Go("Coins1", worm);
 		Coins(first, 40, coinY.center, true);
 		Coins(first, 120, coinY.top, true);
