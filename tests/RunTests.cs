@@ -11,14 +11,7 @@ public class RunTests : GameTest
 	static Player Ship { get { return Director.playerScript; } }
 	static float Z { get { return Player.tf.position.z; } }
 
-	static void WaitUntil(System.Func<bool> done, float maxSeconds = 300)
-	{
-		for (float t = 0; !done(); t += Play.Dt)
-		{
-			Assert.True(t < maxSeconds, "timed out");
-			Play.Wait(Play.Dt);
-		}
-	}
+	static void WaitUntil(System.Func<bool> done, float maxSeconds = 300) { Assert.True(Until(done, maxSeconds), "timed out"); }
 
 	// Waits for control (the camera starts following once the ship has flown past it).
 	void StartFlying(string saved = "")
